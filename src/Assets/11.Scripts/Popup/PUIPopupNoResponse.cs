@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PUIPopupNoResponse : PUIBase {
+    public override void OnEnable() {
+        base.OnEnable();
+        GSingletonMono<PEscapeManager>.Inst.Push(this.gameObject, "OnClose");
+    }
+    void OnDisable() {
+        GSingletonMono<PEscapeManager>.Inst.Pop(this.gameObject);
+    }
+    public void OnClose() {
+        this.gameObject.SetActive(false);
+    }
+}

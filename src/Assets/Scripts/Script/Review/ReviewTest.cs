@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using VoxelBusters.NativePlugins;
+
+public class ReviewTest : MonoBehaviour {
+
+	void OnClick () {
+
+        NPBinding.Utility.OpenStoreLink(NPSettings.Application.StoreIdentifier);
+	}
+}

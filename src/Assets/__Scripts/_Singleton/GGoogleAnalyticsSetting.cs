@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GGoogleAnalyticsSetting : MonoBehaviour {
+    	public Object GAv4 = null;
+
+	public void Awake() {
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+
+public class GPermissionManager : GSingletonMono<GPermissionManager> {
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class PUIHeartShopTimer : PUIBase
+{
+    public UISprite[]   spr;          
+
+    public PUIHeartShopTimer()
+    {
+    }
+
+    void FixedUpdate()
+    {
+        UpdateHeartSprite();
+    }
+
+    void UpdateHeartSprite()
+    {
+        int full_sec = GSingletonMono<PUserManager>.Inst.HeartExpireSec;
+        int gap = 1800 / spr.Length;
+        int cnt = (int)((float)(1800 - GSingletonMono<PUserManager>.Inst.HeartExpireSec) / (float)gap);
+
+        for(int i=0; i<spr.Length; i++)
+        {
+            if(i < cnt)
+                spr[i].spriteName = "Heart-Small";
+            else
+                spr[i].spriteName = "Heart-Small-(Grey)";
+        }
+    }
+}

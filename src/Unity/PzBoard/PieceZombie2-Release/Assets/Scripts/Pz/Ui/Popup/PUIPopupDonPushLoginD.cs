@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+/// <summary>
+/// PUIPopupDonPushLogin
+/// </summary>
+public class PUIPopupDonPushLogin : PUIBase
+{
+	public PUIPopupDonPushLogin() : base()
+	{
+
+	}
+
+}

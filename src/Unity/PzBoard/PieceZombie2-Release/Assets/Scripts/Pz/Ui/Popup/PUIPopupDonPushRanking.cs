@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+/// <summary>
+/// PUIPopupDonPushRanking
+/// </summary>
+public class PUIPopupDonPushRanking : PUIBase
+{
+	public PUIPopupDonPushRanking() : base()
+	{
+
+	}
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+/// <summary>
+/// PUIPopupInputCoupon
+/// </summary>
+public class PUIPopupInputCoupon : PUIBase
+{
+	public PUIPopupInputCoupon() : base()
+	{
+
+	}
+
+}
