@@ -54,7 +54,7 @@ public class PUIShopBooster : PUIBase
             int diff = item.berry - PUserManager.Inst.Berry;
 
             PWorldMapUIManager.Inst.uiPopupNotEnoughBerry.gameObject.SetActive(true);
-            PWorldMapUIManager.Inst.uiPopupNotEnoughBerry.Init(PUserManager.Inst.Berry, item.berry);
+            PWorldMapUIManager.Inst.uiPopupNotEnoughBerry.Init(PUserManager.Inst.Berry, diff);
         }
         else
         {

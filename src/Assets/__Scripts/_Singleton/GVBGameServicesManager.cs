@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.Utility;
 /// Reference: http://www.voxelbusters.com / NATIVE_PLUGINS.pdf
 public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
 {
@@ -314,7 +313,7 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
     /// <summary>
     /// Lesson 12. Call this method to open a achievements page,so that user can view his achievements progress.
     /// </summary>
-	public void ShowAchievementsUI(GameServices.GameServiceViewClosed onCallback)
+	public void ShowAchievementsUI(GameServices.GameServiceViewClosed onCallback = null)
 	{
 		if (!available)
         {
@@ -328,7 +327,7 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
     /// <summary>
     /// Lesson 13. Helper method to show default leaderboard UI Controller.
     /// </summary>
-    public void ShowLeaderboardUIWithGlobalID(string strGID, eLeaderboardTimeScope eTimeScope, GameServices.GameServiceViewClosed onCallback)
+    public void ShowLeaderboardUIWithGlobalID(string strGID, eLeaderboardTimeScope eTimeScope, GameServices.GameServiceViewClosed onCallback = null)
     {
 		if (!available)
         {

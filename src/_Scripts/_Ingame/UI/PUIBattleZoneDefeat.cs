@@ -1,6 +1,4 @@
 using UnityEngine;
-using Common.Util;
-using Common.Collection;
 
 public class PUIBattleZoneDefeat : PUIBase
 {

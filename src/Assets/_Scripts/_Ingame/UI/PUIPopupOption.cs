@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Util;
 
 public class PUIPopupOption : PUIBase
 {

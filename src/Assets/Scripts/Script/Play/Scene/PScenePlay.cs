@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SmartLocalization;
 
 public class PScenePlay : MonoBehaviour
 {

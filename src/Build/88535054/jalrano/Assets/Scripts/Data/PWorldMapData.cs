@@ -76,7 +76,7 @@ public class PWorldMapData : MonoBehaviour
             }
         }
 
-        return 1;
+        return m_listStartIndex.Count;
     }
 
     public bool IsCompleteMap(int mapID, int stageIndex)
