@@ -19,7 +19,7 @@ public class PRemainTime
 
 	public int GetRemainSeconds()
 	{
-		return Math.Max(0, (int)Math.Ceiling(endTime - Time.realtimeSinceStartup));
+		return Math.Max(0, (int)Math.Ceiling(endTime - Time.realtimeSinceStartup - 0.01f));
 	}
 
 	public bool IsExpired()

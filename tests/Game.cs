@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game from the Intro scene in a fresh world, as the example does, with its own PlayerPrefs.
+public abstract class Game : IDisposable
+{
+    protected readonly StringWriter console = new StringWriter();
+    readonly string m_dir = Path.Combine(Path.GetTempPath(), "pz-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected Game()
+    {
+        Directory.CreateDirectory(m_dir);
+        Console.SetOut(console);
+        PlayerPrefs.path = Path.Combine(m_dir, "PlayerPrefs.txt");
+        VoxelBusters.NativePlugins.CloudServices.path = Path.Combine(m_dir, "Cloud.txt");
+        VoxelBusters.NativePlugins.Billing.testPurchaseSucceeds = false;
+        Player.Reset();
+        typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+    }
+
+    // The intro loaded, then Start: the world map.
+    protected void StartMap()
+    {
+        Host.Start();
+        Do("wait 3", "click UI Root (2D)/Intro OnClickStart", "wait 2");
+    }
+
+    protected void Do(params string[] lines)
+    {
+        foreach (string line in lines) Host.Do(line);
+    }
+
+    protected static T Inst<T>() where T : GSingletonMono<T>
+    {
+        return GSingletonMono<T>.Inst;
+    }
+
+    protected static string Text(string path)
+    {
+        return GameObject.Find(path).GetComponent<UILabel>().text;
+    }
+
+    protected static bool Active(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        return null != go && go.activeInHierarchy;
+    }
+
+    public void Dispose()
+    {
+        Player.Reset();
+        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        try { Directory.Delete(m_dir, true); } catch (IOException) { }
+    }
+}
