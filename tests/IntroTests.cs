@@ -1,9 +1,12 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class IntroTests : Game
 {
+    const string Lang = "IntroUIManager/Popup (Change Language)";
+
     [Fact]
     public void IntroLoadsGreetsAndStartGoesToTheMap()
     {
@@ -15,5 +18,32 @@ public class IntroTests : Game
         Assert.True(Active("UI Root (2D)/Intro/Buttons/Button (Start)"));
         Do("click UI Root (2D)/Intro/Buttons/Button (Start)", "wait 1");
         Assert.Equal("Map", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void LanguageChosenOnTheIntroIsUsedByTheTextsThatFollow()
+    {
+        Host.Start();
+        Do("wait 3", "click UI Root (2D)/Intro/Buttons/Button (Language)", "click " + Lang + "/Button-KR", "key Escape");
+        Assert.False(Active(Lang));
+        Assert.Equal("Korean", Inst<PUserManager>().MyLanguage);
+        Do("click UI Root (2D)/Intro/Buttons/Button (Start)", "wait 2",
+            "click UI Root (2D)/Map-1(Clone)/Panel_LevelNode/Location/Theme1/Stage-1 OnClickStage");
+        Assert.Equal("레벨 1", Text("PWorldMapUIManager/Popup (Level)/Animation/Label (Level)"));
+    }
+
+    // the options popup opens the same popup; the choice is kept with the saved game
+    [Fact]
+    public void LanguageFromTheOptionsIsKeptAcrossARestart()
+    {
+        StartMap();
+        Do("open PWorldMapUIManager/Popup (App Option)", "click PWorldMapUIManager/Popup (App Option)/Button (Language)",
+            "click " + Lang + "/Button-JP", "click " + Lang + "/Button (Close)", "wait 1");
+        Player.Reset();
+        typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Host.Start();
+        Do("wait 3");
+        Assert.Equal("Japanese", Inst<PUserManager>().MyLanguage);
+        Assert.Equal("Piece Zombieへようこそ！", Text("UI Root (2D)/Intro/Label (Desc)"));
     }
 }

@@ -40,7 +40,7 @@ public class EventDelegate
 			mMethod = Find(target.GetType());
 			foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
 				if (mMethod == null && (mMethod = Find(mb.GetType())) != null) mReceiver = mb;
-			if (mMethod != null)
+			if (mMethod != null && (mParameters == null || mParameters.Length != mMethod.GetParameters().Length))
 			{
 				mParameters = new Parameter[mMethod.GetParameters().Length];
 				for (int i = 0; i < mParameters.Length; i++) mParameters[i] = new Parameter();

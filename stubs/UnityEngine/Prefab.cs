@@ -136,7 +136,7 @@ namespace UnityEngine
                     if (type.IsArray) list[i] = Parse(items[i], et, root); else list.Add(Parse(items[i], et, root));
                 return list;
             }
-            if (type == typeof(string))
+            if (type == typeof(string) || type == typeof(object))
             {
                 if (val.Length < 2 || val[0] != '"' || val[val.Length - 1] != '"') return val;
                 return val.Substring(1, val.Length - 2).Replace("\\n", "\n").Replace("\\\"", "\"");

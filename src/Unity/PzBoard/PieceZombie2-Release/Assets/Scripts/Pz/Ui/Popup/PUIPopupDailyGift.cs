@@ -75,7 +75,7 @@ public class PUIPopupDailyGift : PUIBase
 
         if (7 < ++GSingletonMono<PUserManager>.Inst.DailyGiftCnt)
         {
-            GSingletonMono<PUserManager>.Inst.DailyGiftCnt = 0;
+            GSingletonMono<PUserManager>.Inst.DailyGiftCnt = 1;
             GSingletonMono<PUserManager>.Inst.listDailyGiftStatus.Clear();
         }
 
