@@ -19,10 +19,9 @@ public class LevelTests : Game
 			"click PWorldMapUIManager/Popup (Level)/Animation/Button (Go)", "wait 1");
 	}
 
-	// a later stage, as the map's Go loads it
+	// a stage as the map's Go loads it
 	void Play(int stageIndex)
 	{
-		StartMap();
 		Inst<PWorldMapManager>().playStageIndex = stageIndex;
 		SceneManager.LoadScene("Level");
 		Do("wait 1", "click " + R + "Popup (Mission)/Animation OnEndOfAnimation");
@@ -98,6 +97,7 @@ public class LevelTests : Game
 	[Fact]
 	public void BoostersActOnTheBoard()
 	{
+		StartMap();
 		Play(0);
 		Inst<PItemManager>().Add(PItemManager.E_TYPE.ChangePos, 1);
 		PBlockItem a = Slot(0, 0).item, b = Slot(1, 0).item;
@@ -218,6 +218,7 @@ public class LevelTests : Game
 	[Fact]
 	public void Job26_RandomSkillZombieAndBoardEffects()
 	{
+		StartMap();
 		Play(5);
 		string z = R + "RndSkill Zombie/";
 		Do("click " + z + "Ani OnAppearDone");
