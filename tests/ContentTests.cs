@@ -20,13 +20,6 @@ public class ContentTests : Game
         Do("click " + UI + "Quest Notify)/Button (No)");
     }
 
-    // long waits in 1 s frames
-    void Wait(int seconds)
-    {
-        Player.frameTime = 1f;
-        try { Do("wait " + seconds); } finally { Player.frameTime = 0.1f; }
-    }
-
     PMail OnlyMail(PMailBoxManager.E_TYPE type)
     {
         return Assert.Single(Mail.dic.Values, m => m.rewardType == type);

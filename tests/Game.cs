@@ -35,6 +35,15 @@ public abstract class Game : IDisposable
         foreach (string line in lines) Host.Do(line);
     }
 
+    // long waits in 1 s frames
+    protected static void Wait(int seconds)
+    {
+        Player.frameTime = 1f;
+        try { Host.Do("wait " + seconds); }
+        finally { Player.frameTime = 0.1f; }
+        Player.Frame();
+    }
+
     protected static T Inst<T>() where T : GSingletonMono<T>
     {
         return GSingletonMono<T>.Inst;

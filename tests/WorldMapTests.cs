@@ -19,15 +19,6 @@ public class WorldMapTests : Game
         Host.Do("wait 1.5");
     }
 
-    // long waits in 5 s frames
-    static void Wait(int seconds)
-    {
-        Player.frameTime = 5f;
-        try { Host.Do("wait " + seconds); }
-        finally { Player.frameTime = 0.1f; }
-        Player.Frame();
-    }
-
     [Fact]
     public void MapShowsStagesLockNaviAndTheWorldNaviChangesMap()
     {
