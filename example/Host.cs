@@ -16,6 +16,13 @@ public static class Host
         Player.Frame();
     }
 
+    // The player's quit: the game gets OnApplicationQuit, as Unity sends it.
+    public static void Quit()
+    {
+        quit = true;
+        Player.Quit();
+    }
+
     #region Scenes
 
     static void Build(string scene)
@@ -124,7 +131,7 @@ public static class Host
                 return;
             case "offline": Player.internetReachability = NetworkReachability.NotReachable; break;
             case "online": Player.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
-            case "quit": quit = true; return;
+            case "quit": Quit(); return;
             default: Console.WriteLine("unknown command: " + words[0]); return;
         }
         Player.Frame();

@@ -11,5 +11,6 @@ public static class Program
         {
             Host.Do(line);
         }
+        if (!Host.quit) Host.Quit();
     }
 }

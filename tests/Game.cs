@@ -20,6 +20,7 @@ public abstract class Game : IDisposable
         VoxelBusters.NativePlugins.CloudServices.path = Path.Combine(m_dir, "Cloud.txt");
         VoxelBusters.NativePlugins.Billing.testPurchaseSucceeds = false;
         Player.Reset();
+        Player.frameTime = 0.1f;
         typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
