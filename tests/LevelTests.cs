@@ -84,7 +84,7 @@ public class LevelTests : Game
 		Do("click " + R + "Board/Slot-1-1", "click " + R + "Popup (BoosterChoice)/Guide OnEndOfAnimation");
 		Assert.False(Active(R + "Popup (BoosterChoice)"));
 		Assert.Equal(0, Inst<PItemManager>().GetAmount(PItemManager.E_TYPE.PetDelete));
-		Do("wait 60", "click Fx-Booster-0(Clone)/Ani OnEvent_1");
+		Do("wait 2", "click Fx-Booster-0(Clone)/Ani OnEvent_1");
 		Assert.Null(Slot(1, 1).item);
 		Assert.Equal(PPlayManager.E_STATE.Idle, play.state);
 
@@ -101,7 +101,7 @@ public class LevelTests : Game
 		Play(0);
 		Inst<PItemManager>().Add(PItemManager.E_TYPE.ChangePos, 1);
 		PBlockItem a = Slot(0, 0).item, b = Slot(1, 0).item;
-		Do("click " + SLOT + "3", "click " + R + "Board/Slot-0-0", "click " + R + "Board/Slot-1-0", "wait 90");
+		Do("click " + SLOT + "3", "click " + R + "Board/Slot-0-0", "click " + R + "Board/Slot-1-0", "wait 2");
 		Assert.Same(b, Slot(0, 0).item);
 		Assert.Same(a, Slot(1, 0).item);
 

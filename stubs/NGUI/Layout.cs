@@ -49,6 +49,9 @@ public class UIRoot : MonoBehaviour
 {
 	public static List<UIRoot> list = new List<UIRoot>();
 
+	// as NGUI does: the screen's height in pixels spans two world units
+	void Awake() { transform.localScale = Vector3.one * (2f / Screen.height); }
+
 	// Player.Reset drops objects without OnDisable: forget the dead ones
 	void OnEnable() { list.RemoveAll(r => r == null); list.Add(this); }
 	void OnDisable() { list.Remove(this); }

@@ -50,9 +50,12 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return m_parent == null ? localPosition : m_parent.position + localPosition; }
-            set { localPosition = m_parent == null ? value : value - m_parent.position; }
+            get { return m_parent == null ? localPosition : m_parent.position + Scale(localPosition, m_parent.lossyScale, false); }
+            set { localPosition = m_parent == null ? value : Scale(value - m_parent.position, m_parent.lossyScale, true); }
         }
+        public Vector3 lossyScale { get { return m_parent == null ? localScale : Scale(localScale, m_parent.lossyScale, false); } }
+        static float Scale(float v, float s, bool inverse) { return !inverse ? v * s : s == 0f ? 0f : v / s; }
+        static Vector3 Scale(Vector3 v, Vector3 s, bool inverse) { return new Vector3(Scale(v.x, s.x, inverse), Scale(v.y, s.y, inverse), Scale(v.z, s.z, inverse)); }
         public Quaternion rotation
         {
             get { return m_parent == null ? localRotation : m_parent.rotation * localRotation; }
@@ -97,7 +100,7 @@ namespace UnityEngine
 
         public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
+        public Vector3 InverseTransformPoint(Vector3 p) { return Scale(p - position, lossyScale, true); }
     }
 
     public class Behaviour : Component
