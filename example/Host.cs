@@ -1,5 +1,6 @@
 // Does the host's part (Unity's player): builds each scene's root objects, runs frames, takes commands.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -140,22 +141,31 @@ public static class Host
     // The longest leading part of the words that names an object is its path; the rest are the method and its arguments.
     static GameObject FindActive(ref string rest)
     {
-        return Find(ref rest, path => GameObject.Find(path));
+        return Find(ref rest, path => Walk(path, true));
     }
 
     static GameObject FindAny(ref string rest)
     {
-        return Find(ref rest, path =>
+        return Find(ref rest, path => Walk(path, false));
+    }
+
+    // Names joined by '/', as GameObject.Find takes them, roots first; "name#2" is the second of the objects of
+    // that name (list nodes share theirs).
+    static GameObject Walk(string path, bool active)
+    {
+        List<Transform> level = Player.Roots().Select(go => go.transform).ToList();
+        for (int i = 0; i < level.Count; ++i) level.AddRange(level[i].Cast<Transform>());
+        List<Transform> named = null;
+        foreach (string part in path.Split('/'))
         {
-            string[] parts = path.Split(new[] { '/' }, 2);
-            foreach (GameObject root in Player.Roots())
-            {
-                if (root.name != parts[0]) continue;
-                Transform tm = 1 == parts.Length ? root.transform : root.transform.Find(parts[1]);
-                if (null != tm) return tm.gameObject;
-            }
-            return null;
-        });
+            string name = part;
+            int nth = 0, hash = part.LastIndexOf('#');
+            if (0 < hash && int.TryParse(part.Substring(hash + 1), out nth)) name = part.Substring(0, hash);
+            named = level.Where(t => t.name == name && (!active || t.gameObject.activeInHierarchy)).ToList();
+            if (0 < nth) named = named.Skip(nth - 1).Take(1).ToList();
+            level = named.SelectMany(t => t.Cast<Transform>()).ToList();
+        }
+        return 0 < named.Count ? named[0].gameObject : null;
     }
 
     static GameObject Find(ref string rest, Func<string, GameObject> find)
