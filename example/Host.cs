@@ -7,27 +7,18 @@ using UnityEngine;
 
 public static class Host
 {
-    public static bool quit = false;
-
     public static void Start()
     {
-        quit = false;
         Player.onLoadScene = Build;
         UnityEngine.SceneManagement.SceneManager.LoadScene("Intro");
         Player.Frame();
-    }
-
-    // The player's quit: the game gets OnApplicationQuit, as Unity sends it.
-    public static void Quit()
-    {
-        quit = true;
-        Player.Quit();
     }
 
     #region Scenes
 
     static void Build(string scene)
     {
+        Console.WriteLine("Scene " + scene);
         switch (scene)
         {
             case "Intro":
@@ -132,7 +123,7 @@ public static class Host
                 return;
             case "offline": Player.internetReachability = NetworkReachability.NotReachable; break;
             case "online": Player.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
-            case "quit": Quit(); return;
+            case "quit": Player.Quit(); return;
             default: Console.WriteLine("unknown command: " + words[0]); return;
         }
         Player.Frame();

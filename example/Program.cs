@@ -1,5 +1,6 @@
 // The start: plays the game from the Intro scene, taking typed commands (see README.md).
 using System;
+using UnityEngine;
 
 public static class Program
 {
@@ -7,10 +8,11 @@ public static class Program
     {
         Host.Start();
         string line;
-        while (!Host.quit && null != (line = Console.ReadLine()))
+        while (!Player.quitRequested && null != (line = Console.ReadLine()))
         {
             Host.Do(line);
         }
-        if (!Host.quit) Host.Quit();
+        // the end of input quits too: the game gets OnApplicationQuit, as from Unity's player
+        if (!Player.quitRequested) Player.Quit();
     }
 }

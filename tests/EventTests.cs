@@ -4,18 +4,31 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Events (Csv/Event: level clear and get flower run 2026-12-01..2027-02-28 and need 3; infinity heart ran 2026-11-27..30)
+// Events (Csv/Event: level clear and get flower need 3; infinity heart ran 2026-11-27..30). The tests move the
+// level-clear and get-flower windows of the table (2026-12-01..2027-02-28) around today, whatever today is.
 public class EventTests : Game
 {
     const string Hud = "UI Root (2D)/Hud (Worldmap)/", Ui = "PWorldMapUIManager/Popup (";
 
     static PGameEventManager Events { get { return Inst<PGameEventManager>(); } }
 
+    void StartMapWhileEventsRun()
+    {
+        Host.Start();
+        Do("wait 3");
+        foreach (PEvent e in Events.EL.Where(e => EType.LevelClear == e.Type || EType.GetFlower == e.Type))
+        {
+            e.StartTime = DateTime.Now.AddDays(-1);
+            e.EndTime = DateTime.Now.AddDays(1);
+        }
+        Do("click UI Root (2D)/Intro OnClickStart", "wait 2");
+    }
+
     void Restart()
     {
         Player.Reset();
         typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        StartMap();
+        StartMapWhileEventsRun();
     }
 
     void Play(int stage, int grade)
@@ -41,7 +54,7 @@ public class EventTests : Game
     [Fact]
     public void ThreeFirstClearsBringTheLevelClearRewardOnceAndTheListDetailsEachEvent()
     {
-        StartMap();
+        StartMapWhileEventsRun();
         for (int stage = 1; stage <= 3; ++stage)
         {
             Assert.False(Active(Ui + "Reward LevelClear)"));
@@ -72,7 +85,7 @@ public class EventTests : Game
     [Fact]
     public void EventsRunInTheirWindowAndTheInfinityHeartSparesHearts()
     {
-        StartMap();
+        StartMapWhileEventsRun();
         Assert.Equal(new[] { EType.LevelClear, EType.GetFlower }, Events.EL.Where(e => e.IsRunning()).Select(e => e.Type));
         Assert.Equal("[b]![/b]", Text(Hud + "GameNotice/Count"));
         Do("click " + Hud + "GameNotice");
@@ -100,7 +113,7 @@ public class EventTests : Game
     [Fact]
     public void GetFlowerRewardOpensOnlyAtItsCountAndMailsEachRewardAsItsItem()
     {
-        StartMap();
+        StartMapWhileEventsRun();
         Events.GetFlower = 4;
         Do("call " + Hud + "CheckEvent CheckEvent");
         Assert.False(Active(Ui + "Reward GetFlower)"));
@@ -117,7 +130,7 @@ public class EventTests : Game
     [Fact]
     public void SavedClearedStrawberryLevelOpensItsRewardOnce()
     {
-        StartMap();
+        StartMapWhileEventsRun();
         Events.StrawberryClearList[2].IsClearStrawberry = 1;
         Events.Save(true);
         Restart();

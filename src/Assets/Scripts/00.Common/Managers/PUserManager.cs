@@ -61,7 +61,7 @@ public class PUserManager : GSingletonMono<PUserManager>
 		get
 		{
 			int sec = HeartExpireSec;
-			return null == m_rtHeart ? "Full" : string.Format("{0:00}:{1:00}", sec / 60, sec % 60);
+			return null == m_rtHeart ? Localization.Get("Heart_Full") : string.Format("{0:00}:{1:00}", sec / 60, sec % 60);
 		}
 	}
 	#endregion
