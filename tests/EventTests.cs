@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Events (Csv/Event: level clear and get flower need 3; infinity heart ran 2026-11-27..30). The tests move the
+// Events (Csv/Event: level clear needs 3 first clears, get flower 5 three-flower clears; infinity heart ran 2026-11-27..30). The tests move the
 // level-clear and get-flower windows of the table (2026-12-01..2027-02-28) around today, whatever today is.
 public class EventTests : Game
 {
@@ -114,10 +114,10 @@ public class EventTests : Game
     public void GetFlowerRewardOpensOnlyAtItsCountAndMailsEachRewardAsItsItem()
     {
         StartMapWhileEventsRun();
-        Events.GetFlower = 4;
+        Events.GetFlower = 6;
         Do("call " + Hud + "CheckEvent CheckEvent");
         Assert.False(Active(Ui + "Reward GetFlower)"));
-        Events.GetFlower = 3;
+        Events.GetFlower = 5;
         Do("call " + Hud + "CheckEvent CheckEvent");
         Assert.Equal("Item-4 1, Heart 3, Strawberry 2", Slots("Reward GetFlower)"));
         Do("key Escape");
