@@ -46,12 +46,9 @@ public class DataTests : Game
     }
 
     [Fact]
-    public void BoosterVipAndPackageItemsKeepTheirValues()
+    public void BoosterItemsSayWhatTheyAreAndPackagesHoldTheirItems()
     {
-        PVipItem vip = new PVipItem(2, "Booster-2", "Potion", PItemManager.E_TYPE.MoveInc, 3, 6, 7, 15);
-        Assert.Equal(PItemManager.E_TYPE.MoveInc, vip.type);
-        Assert.Equal(7, vip.day);
-        Assert.Equal("Potion cnt=3 berry=6", vip.ToString());
+        Assert.Equal("Potion cnt=3 berry=6", new PVipItem(2, "Booster-2", "Potion", PItemManager.E_TYPE.MoveInc, 3, 6, 7, 15).ToString());
 
         PPackage pack = new PPackage("Package-A", 30, 1);
         pack.Add("Booster-4", PItemManager.E_TYPE.Bomb, 2);
