@@ -9,7 +9,8 @@ public static class Localization
 	static string[] mHeader;
 	static Dictionary<string, string[]> mDict;
 
-	// the language kept in PlayerPrefs "Language" when the CSV has that column, else the first language column
+	// the language kept in PlayerPrefs "Language" when the CSV has that column, else the first language column;
+	// setting it refreshes the enabled UILocalize labels
 	public static string language
 	{
 		get
@@ -18,7 +19,7 @@ public static class Localization
 			string lang = PlayerPrefs.GetString("Language");
 			return System.Array.IndexOf(mHeader, lang) > 0 || mHeader.Length < 2 ? lang : mHeader[1];
 		}
-		set { PlayerPrefs.SetString("Language", value); }
+		set { PlayerPrefs.SetString("Language", value); UILocalize.Refresh(); }
 	}
 
 	public static string Get(string key, bool warnIfMissing = true)

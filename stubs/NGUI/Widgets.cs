@@ -67,3 +67,28 @@ public class UIInput : MonoBehaviour
 		set { mValue = value ?? ""; if (label != null) label.text = mValue; }
 	}
 }
+
+// sets the UILabel on its object to Localization.Get(key) when enabled and when Localization.language changes
+// (NGUI broadcasts "OnLocalize"; here the language setter refreshes the enabled ones)
+public class UILocalize : MonoBehaviour
+{
+	static readonly List<UILocalize> mList = new List<UILocalize>();
+
+	public string key;
+
+	void OnEnable() { mList.Add(this); OnLocalize(); }
+	void OnDisable() { mList.Remove(this); }
+
+	void OnLocalize()
+	{
+		UILabel lbl = GetComponent<UILabel>();
+		if (lbl != null && !string.IsNullOrEmpty(key)) lbl.text = Localization.Get(key);
+	}
+
+	// the destroyed ones (a reset sends no OnDisable) are dropped
+	internal static void Refresh()
+	{
+		mList.RemoveAll(l => l == null);
+		foreach (UILocalize l in mList.ToArray()) l.OnLocalize();
+	}
+}
