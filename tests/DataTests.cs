@@ -94,8 +94,7 @@ public class DataTests : Game
         Assert.InRange(Inst<PUserManager>().HeartExpireSec, 1690, 1701);
 
         Do("quit");
-        Player.Reset();
-        typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        NewRun();
         StartMap();
         Assert.Equal(3, Inst<PUserManager>().Heart);
         Assert.InRange(Inst<PUserManager>().HeartExpireSec, 1690, 1701);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -26,8 +25,7 @@ public class EventTests : Game
 
     void Restart()
     {
-        Player.Reset();
-        typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        NewRun();
         StartMapWhileEventsRun();
     }
 

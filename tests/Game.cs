@@ -19,6 +19,12 @@ public abstract class Game : IDisposable
         PlayerPrefs.path = Path.Combine(m_dir, "PlayerPrefs.txt");
         VoxelBusters.NativePlugins.CloudServices.path = Path.Combine(m_dir, "Cloud.txt");
         VoxelBusters.NativePlugins.Billing.testPurchaseSucceeds = false;
+        NewRun();
+    }
+
+    // The app starts again: a new world and clock, the intro loads again; what the game kept stays.
+    protected static void NewRun()
+    {
         Player.Reset();
         Player.frameTime = 0.1f;
         typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);

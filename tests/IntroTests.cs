@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -39,8 +38,7 @@ public class IntroTests : Game
         StartMap();
         Do("open PWorldMapUIManager/Popup (App Option)", "click PWorldMapUIManager/Popup (App Option)/Button (Language)",
             "click " + Lang + "/Button-JP", "click " + Lang + "/Button (Close)", "wait 1");
-        Player.Reset();
-        typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        NewRun();
         Host.Start();
         Do("wait 3");
         Assert.Equal("Japanese", Inst<PUserManager>().MyLanguage);
