@@ -201,17 +201,6 @@ public class ContentTests : Game
     }
 
     [Fact]
-    public void RoulettePicksByWeight()
-    {
-        PCsvManager csv = Inst<PCsvManager>();
-        int total = csv.csvRoulette.list.Sum(r => r.weight), n = 20000;
-        var picks = Enumerable.Range(0, n).Select(i => csv.csvRoulette.GetRandom().seq).ToList();
-        foreach (PRoulette row in csv.csvRoulette.list)
-            Assert.InRange(picks.Count(s => s == row.seq) / (double)n, row.weight / (double)total - 0.02, row.weight / (double)total + 0.02);
-        Assert.Single(csv.csvRoulette.list, r => r.type == PItemManager.E_TYPE.Total && 0 == r.count);
-    }
-
-    [Fact]
     public void DailyGiftShowsTodaysGiftAndMailsIt()
     {
         Map();

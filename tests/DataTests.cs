@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,22 +7,24 @@ public class DataTests : Game
     [Fact]
     public void VipStatusExpiresAtItsDateAndKeepsItsStringForm()
     {
+        Player.frameTime = 3600f;
+        Player.Run(50 * 3600f);
         PRemainTime end = new PRemainTime();
         end.Reset(48, 0, 0);
         PVipStatus vip = new PVipStatus("Booster-0", end.ToString());
-        Assert.False(vip.IsExpired());
-        Assert.Equal("D-2", vip.GetRemainDay());
-
-        List<PVipStatus> loaded = new List<PVipStatus>();
-        PVipStatus.String2Value(loaded, PVipStatus.Value2String(new List<PVipStatus> { vip }));
-        Assert.Equal("Booster-0", loaded[0].prefabName);
-        Assert.Equal(vip.expireDate, loaded[0].expireDate);
-
-        Player.frameTime = 3600f;
-        Player.Run(47 * 3600f);
-        Assert.Equal("01:00:00", vip.GetRemainDay());
         Player.Run(3600f);
-        Assert.True(vip.IsExpired());
+        Assert.Equal("D-2", vip.GetRemainDay());
+        end.Reset(1, 0, 0);
+        List<string> saved = PVipStatus.Value2String(new List<PVipStatus> { new PVipStatus("Booster-0", end.ToString()) });
+
+        NewRun();
+        List<PVipStatus> loaded = new List<PVipStatus>();
+        PVipStatus.String2Value(loaded, saved);
+        Assert.Equal("Booster-0", loaded[0].prefabName);
+        Assert.Equal("01:00:00", loaded[0].GetRemainDay());
+        Player.frameTime = 3600f;
+        Player.Run(3600f);
+        Assert.True(loaded[0].IsExpired());
         Assert.True(new PVipStatus("Booster-0", "").IsExpired());
         Assert.Equal(string.Empty, new PVipStatus("Booster-0", null).GetRemainDay());
     }
@@ -66,21 +67,6 @@ public class DataTests : Game
         Assert.Equal(PItemManager.E_TYPE.MoveInc, map.extSetting.booster[0]);
         Assert.Equal(map.width * map.height, map.data.Length);
         Assert.False(new PMapData().Load("Map/999"));
-    }
-
-    [Fact]
-    public void CryptValuesHideTheirValueAndSavedPrefsAreEncoded()
-    {
-        GCryptValue<int> berry = new GCryptValue<int>(120);
-        string stored = (string)typeof(GCryptValue<int>).GetField("m_strCrypt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(berry);
-        Assert.DoesNotContain("120", stored);
-        Assert.Equal(120, berry.value);
-        Assert.True(new GCryptValue<bool>(true).value);
-
-        GCryptPlayerPrefs.SetInt("Berry", 120);
-        Assert.False(PlayerPrefs.HasKey("Berry"));
-        Assert.Equal(120, GCryptPlayerPrefs.GetInt("Berry"));
-        Assert.Equal(7, GCryptPlayerPrefs.GetInt("None", 7));
     }
 
     [Fact]

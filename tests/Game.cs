@@ -28,6 +28,7 @@ public abstract class Game : IDisposable
         Player.Reset();
         Player.frameTime = 0.1f;
         typeof(PSceneIntro).GetField("g_IsLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(PRemainTime).GetField("g_startDate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, DateTime.Now);
     }
 
     // The intro loaded, then Start: the world map.

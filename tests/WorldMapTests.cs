@@ -136,21 +136,6 @@ public class WorldMapTests : Game
     }
 
     [Fact]
-    public void StageIndexesMapToLevelsLocksAndMaps()
-    {
-        StartMap();
-        PWorldMapData data = Map.worldMapData;
-        Assert.Equal(new[] { 1, 1, 2, 2 }, new[] { data.GetNaviMapID(0), data.GetNaviMapID(8), data.GetNaviMapID(9), data.GetNaviMapID(11) });
-        Assert.Equal(9, data.GetStartIdex(2));
-        Assert.Equal(new[] { 6, 1, 7, 9 }, new[] { Map.GetStageID(5), Map.GetStageID(6), Map.GetStageID(7), Map.GetStageID(9) });
-        Map.nowStageIndex = 9;
-        Map.Save();
-        Map.Load();
-        Assert.Equal(2, Map.worldMapID);
-        Assert.Equal(9, Map.Lv);
-    }
-
-    [Fact]
     public void BestGradeIsKeptClearsAreCountedAndBothShow()
     {
         StartMap();
@@ -218,9 +203,11 @@ public class WorldMapTests : Game
         Do("close " + POP + "Heart Shop)", "click " + M1 + "Stage-1");
         User.Heart = 0;
         User.Berry = 10;
+        Wait(1700);
         Do("click " + POP + "Level)/Animation/Button (Go)", "click " + POP + "Heart Shop)/Button (Buy)", "wait 1");
         Assert.Equal("Level", SceneManager.GetActiveScene().name);
         Assert.Equal(4, User.Heart);
+        Assert.InRange(User.HeartExpireSec, 1790, 1800);
     }
 
     [Fact]

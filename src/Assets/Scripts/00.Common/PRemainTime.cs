@@ -2,14 +2,25 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-// End time on the game clock (Time.realtimeSinceStartup seconds); its string form is that end time.
+// End time on the game clock (Time.realtimeSinceStartup seconds). Its string form is that end '@' the seconds left '@' the date
+// written: read in the same run it is that end; in a later run, the seconds left less the real time passed since.
 public class PRemainTime
 {
+	static DateTime g_startDate = DateTime.Now.AddSeconds(-Time.realtimeSinceStartup);	// the date at the game clock's 0
+
 	public float endTime = 0f;
 
 	public bool Attach(string str)
 	{
-		return !string.IsNullOrEmpty(str) && float.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out endTime);
+		string[] split = (str ?? "").Split('@');
+		if (3 != split.Length) return false;
+		long ticks;
+		long.TryParse(split[2], out ticks);
+		if (ticks >= g_startDate.Ticks)
+			endTime = float.Parse(split[0], CultureInfo.InvariantCulture);
+		else
+			endTime = GValueParse.IntParse(split[1]) - (float)((g_startDate.Ticks - ticks) / (double)TimeSpan.TicksPerSecond);
+		return true;
 	}
 
 	public void Reset(int h, int m, int s)
@@ -35,25 +46,6 @@ public class PRemainTime
 
 	public override string ToString()
 	{
-		return endTime.ToString("R", CultureInfo.InvariantCulture);
+		return string.Format(CultureInfo.InvariantCulture, "{0:R}@{1}@{2}", endTime, GetRemainSeconds(), DateTime.Now.Ticks);
 	}
-
-	#region Save
-	// saved form: remaining seconds '@' DateTime.Now ticks; the real time passed is taken off on load
-	public string ToSaveString()
-	{
-		return string.Format("{0}@{1}", GetRemainSeconds(), DateTime.Now.Ticks);
-	}
-
-	public bool AttachSaveString(string str)
-	{
-		string[] split = (str ?? "").Split('@');
-		if (2 != split.Length) return false;
-		long ticks;
-		long.TryParse(split[1], out ticks);
-		double passed = Math.Max(0, (DateTime.Now.Ticks - ticks) / (double)TimeSpan.TicksPerSecond);
-		endTime = Time.realtimeSinceStartup + (float)(GValueParse.IntParse(split[0]) - passed);
-		return true;
-	}
-	#endregion
 }

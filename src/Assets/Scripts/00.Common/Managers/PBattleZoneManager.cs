@@ -120,7 +120,7 @@ public class PBattleZoneManager : GSingletonMono<PBattleZoneManager>
             m_cvPlay.value = GValueParse.BoolParse(v[0]);
             m_cvActivity.value = GValueParse.IntParse(v[1]);
             m_cvFacebookCount.value = GValueParse.IntParse(v[2]);
-            m_battleTime.AttachSaveString(v[3]);
+            m_battleTime.Attach(v[3]);
             if (0 < v[4].Length)
             {
                 foreach (string s in v[4].Split(';'))
@@ -139,7 +139,7 @@ public class PBattleZoneManager : GSingletonMono<PBattleZoneManager>
     public void Save()
     {
         GCryptPlayerPrefs.SetString("PBattleZoneManager", string.Format("{0}|{1}|{2}|{3}|{4}",
-            IsPlay, activity, facebookCount, m_battleTime.ToSaveString(), string.Join(";", m_listStatus)));
+            IsPlay, activity, facebookCount, m_battleTime.ToString(), string.Join(";", m_listStatus)));
         changed = false;
     }
     #endregion

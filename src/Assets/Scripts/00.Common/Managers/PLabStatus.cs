@@ -22,7 +22,7 @@ public class PLabStatus
 
     public override string ToString()
     {
-        return string.Format("{0}&{1}&{2}", (int)type, isNew, remainTime.ToSaveString());
+        return string.Format("{0}&{1}&{2}", (int)type, isNew, remainTime.ToString());
     }
 
     public static PLabStatus Parse(string str)
@@ -33,7 +33,7 @@ public class PLabStatus
         {
             status.type = (E_TYPE)GValueParse.IntParse(v[0]);
             status.isNew = GValueParse.BoolParse(v[1]);
-            status.remainTime.AttachSaveString(v[2]);
+            status.remainTime.Attach(v[2]);
         }
         return status;
     }

@@ -25,7 +25,7 @@ public class PUserManager : GSingletonMono<PUserManager>
 	public string StrDailyGift = "";
 	public List<PDailyGiftStatus> listDailyGiftStatus = new List<PDailyGiftStatus>();
 
-	public int Heart { get { return m_cvHeart.value; } set { m_cvHeart.value = value; changed = true; } }
+	public int Heart { get { return m_cvHeart.value; } set { m_cvHeart.value = value; if (value >= PConfig.MAX_HEART) m_rtHeart = null; changed = true; } }
 	public int Berry { get { return m_cvBerry.value; } set { m_cvBerry.value = value; changed = true; } }
 	public int Clover { get { return m_cvClover.value; } set { m_cvClover.value = value; changed = true; } }
 	public int Chestnut { get { return m_cvChestnut.value; } set { m_cvChestnut.value = value; changed = true; } }
@@ -82,12 +82,9 @@ public class PUserManager : GSingletonMono<PUserManager>
 
 		while (Heart < PConfig.MAX_HEART && m_rtHeart.IsExpired())
 		{
-			Heart++;
 			m_rtHeart.endTime += PConfig.HEART_CHARGE_SEC;
+			Heart++;
 		}
-
-		if (Heart >= PConfig.MAX_HEART)
-			m_rtHeart = null;
 	}
 
 	void OnApplicationPause(bool pause)
@@ -140,7 +137,7 @@ public class PUserManager : GSingletonMono<PUserManager>
 		StageFailed			= GValueParse.BoolParse(s[13]);
 
 		m_rtHeart = new PRemainTime();
-		if (!m_rtHeart.AttachSaveString(s[14]))
+		if (!m_rtHeart.Attach(s[14]))
 			m_rtHeart = null;
 		Charge();
 		changed = false;
@@ -151,7 +148,7 @@ public class PUserManager : GSingletonMono<PUserManager>
 		GCryptPlayerPrefs.SetString("PUserManager", string.Join("|", new object[] {
 			Heart, Berry, Clover, Chestnut, NutPoint.ToString(CultureInfo.InvariantCulture), nutTime, DailyGiftCnt, StrDailyGift,
 			string.Join(";", listDailyGiftStatus), MyLanguage, bgmMute, sfxMute, push, StageFailed,
-			null == m_rtHeart ? "" : m_rtHeart.ToSaveString() }));
+			null == m_rtHeart ? "" : m_rtHeart.ToString() }));
 		changed = false;
 	}
 	#endregion

@@ -11,11 +11,10 @@ public class PDailyGiftStatus
         set { m_cvCsvSeq.value = value; }
     }
 
-    // String Format = csvSeq,rewarded,remain@ticks
+    // String Format = csvSeq,rewarded,expireTime
     public override string ToString()
     {
-        PRemainTime rt = new PRemainTime();
-        return string.Format("{0},{1},{2}", csvSeq, rewarded, rt.Attach(expireTime) ? rt.ToSaveString() : "");
+        return string.Format("{0},{1},{2}", csvSeq, rewarded, expireTime);
     }
 
     public static PDailyGiftStatus Parse(string str)
@@ -24,9 +23,7 @@ public class PDailyGiftStatus
         PDailyGiftStatus status = new PDailyGiftStatus();
         status.csvSeq = GValueParse.IntParse(split[0]);
         status.rewarded = GValueParse.BoolParse(split[1]);
-        PRemainTime rt = new PRemainTime();
-        if (rt.AttachSaveString(split[2]))
-            status.expireTime = rt.ToString();
+        status.expireTime = split[2];
         return status;
     }
 }
