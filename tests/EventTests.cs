@@ -93,9 +93,15 @@ public class EventTests : Game
 
         Assert.False(Active(Hud + "Heart/Infinity"));
         Assert.True(Active(Hud + "Heart/Label (Time)"));
+        // a mail's check-mailbox popup, a level and back, then another mail's: its close checks the events on the new HUD
+        Coupon("WELCOME2024");
+        Do("click " + Ui + "Check MailBox)/Button (OK)");
+        Play(1, 3);
         Events.HeratEvent.csv.StartTime = DateTime.Now.AddDays(-1);
         Events.HeratEvent.csv.EndTime = DateTime.Now.AddDays(1);
-        Do("call " + Hud + "CheckEvent CheckEvent");
+        Coupon("BERRYHEART");
+        Do("click " + Ui + "Check MailBox)/Button (OK)");
+        Assert.False(Active(Ui + "Check MailBox)"));
         Assert.True(Active(Hud + "Heart/Infinity"));
         Assert.False(Active(Hud + "Heart/Label (Time)"));
         int hearts = Inst<PUserManager>().Heart;

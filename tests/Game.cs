@@ -37,6 +37,14 @@ public abstract class Game : IDisposable
         Do("wait 3", "click UI Root (2D)/Intro OnClickStart", "wait 2");
     }
 
+    // a coupon number sent from the options' coupon popup: its rewards are mailed
+    protected void Coupon(string number)
+    {
+        const string POP = "PWorldMapUIManager/Popup (";
+        Do("open " + POP + "App Option)", "click " + POP + "App Option)/Button (Coupon)", "type " + POP + "Input Hungry Coupon)/Input " + number,
+            "click " + POP + "Input Hungry Coupon)/Button (OK)");
+    }
+
     protected void Do(params string[] lines)
     {
         foreach (string line in lines) Host.Do(line);

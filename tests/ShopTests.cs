@@ -22,12 +22,6 @@ public class ShopTests : Game
         return Inst<PMailBoxManager>().dic.Values.Select(m => m.rewardType + " " + m.itemType + " " + m.count).ToArray();
     }
 
-    void Coupon(string number)
-    {
-        Do("open " + POP + "App Option)", "click " + OPT + "Button (Coupon)", "type " + POP + "Input Hungry Coupon)/Input " + number,
-            "click " + POP + "Input Hungry Coupon)/Button (OK)");
-    }
-
     [Fact]
     public void BerryShopsShowPricesAndAPurchaseAnswersUnpaid()
     {

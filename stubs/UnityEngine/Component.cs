@@ -10,10 +10,10 @@ namespace UnityEngine
     {
         internal GameObject m_go;
         public GameObject gameObject { get { return m_go; } }
-        public Transform transform { get { return m_go.m_tr; } }
+        public Transform transform { get { Alive(); return m_go.m_tr; } }
 
-        public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_go.GetComponent(type); }
+        public T GetComponent<T>() { Alive(); return m_go.GetComponent<T>(); }
+        public Component GetComponent(Type type) { Alive(); return m_go.GetComponent(type); }
         public Component GetComponent(string type) { return m_go.GetComponent(type); }
         public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
         public Component[] GetComponents(Type type) { return m_go.GetComponents(type); }

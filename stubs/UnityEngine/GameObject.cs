@@ -24,7 +24,7 @@ namespace UnityEngine
 
         internal void Attach(Component c) { c.m_go = this; m_comps.Add(c); }
 
-        public Transform transform { get { return m_tr; } }
+        public Transform transform { get { Alive(); return m_tr; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_active; } }
         public bool activeInHierarchy { get { return !m_asset && ActiveChain; } }
@@ -32,6 +32,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            Alive();
             if (m_active == value) return;
             bool was = activeInHierarchy;
             m_active = value;
@@ -48,8 +49,8 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() { foreach (Component c in m_comps) if (c is T) return (T)(object)c; return default(T); }
-        public Component GetComponent(Type type) { foreach (Component c in m_comps) if (type.IsInstanceOfType(c)) return c; return null; }
+        public T GetComponent<T>() { Alive(); foreach (Component c in m_comps) if (c is T) return (T)(object)c; return default(T); }
+        public Component GetComponent(Type type) { Alive(); foreach (Component c in m_comps) if (type.IsInstanceOfType(c)) return c; return null; }
         public Component GetComponent(string type) { Type t = Prefab.FindType(type); return t == null ? null : GetComponent(t); }
         public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in m_comps) if (c is T) l.Add((T)(object)c); return l.ToArray(); }
         public Component[] GetComponents(Type type) { return m_comps.FindAll(c => type.IsInstanceOfType(c)).ToArray(); }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object (Unity engine), not Unity's code.
+// Stand-in for UnityEngine.Object and MissingReferenceException (Unity engine), not Unity's code.
 using System;
 using System.Collections.Generic;
 
@@ -15,6 +15,12 @@ namespace UnityEngine
         {
             get { Component c = this as Component; return c != null ? c.m_go.name : m_name; }
             set { Component c = this as Component; if (c != null) c.m_go.name = value; else m_name = value ?? ""; }
+        }
+
+        // Unity throws when a destroyed object is used
+        internal void Alive()
+        {
+            if (m_destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
         }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -67,6 +73,11 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
+    }
+
+    public class MissingReferenceException : SystemException
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     internal struct Pose

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PWorldMapUIManager : GSingletonMono<PWorldMapUIManager>
 {
-	#region Popups (kept across scenes, children of this)
+	#region Popups (made each time the map scene starts, kept into a level; children of this)
 	public PUIPopupAppClose				uiPopupAppClose;
 	public PUIPopupAppOption			uiPopupAppOption;
 	public PUIPopupBattleZone			uiPopupBattleZone;
@@ -69,59 +69,61 @@ public class PWorldMapUIManager : GSingletonMono<PWorldMapUIManager>
 	#region Public Methods...
 	public void Init()
 	{
-		if (null == uiPopupLevel)
+		// the popups belong to the map scene (they look up its HUD when they wake): made afresh with it; the last ones serve a level
+		for (int i = 0; i < transform.childCount; ++i)
 		{
-			uiPopupAppClose				= Add<PUIPopupAppClose>("Popup (App Close)");
-			uiPopupAppOption			= Add<PUIPopupAppOption>("Popup (App Option)");
-			uiPopupBattleZone			= Add<PUIPopupBattleZone>("Popup (Battle Zone)");
-			uiPopupBoosterBag			= Add<PUIPopupBoosterBag>("Popup (Booster Bag)");
-			uiPopupCheckMailBox			= Add<PUIPopupCheckMailBox>("Popup (Check MailBox)");
-			uiPopupCloudService			= Add<PUIPopupCloudService>("Popup (Cloud Service)");
-			uiPopupConfirmGetFreeHeart	= Add<PUIPopupConfirmGetFreeHeart>("Popup (Confirm Get Free Heart)");
-			uiPopupConfirmItemPurchase	= Add<PUIPopupConfirmItemPurchase>("Popup (Confirm Item Purchase)");
-			uiPopupDailyGift			= Add<PUIPopupDailyGift>("Popup (Daily Gift)");
-			uiPopupEventDetails			= Add<PUIPopupEventDetails>("Popup (Event Details)");
-			uiPopupEventLevel			= Add<PUIPopupEventLevel>("Popup (Event Level)");
-			uiPopupEventList			= Add<PUIPopupEventList>("Popup (Event List)");
-			uiPopupFBConnectCheck		= Add<PUIPopupFBConnetCheck>("Popup (FB Connect Check)");
-			uiPopupFBConnected			= Add<PUIPopupFBConnected>("Popup (FB Connected)");
-			uiPopupFBNeedConnection		= Add<PUIPopupFBNeedConnection>("Popup (FB Need Connection)");
-			uiPopupFBShared				= Add<PUIPopupFBShared>("Popup (FB Shared)");
-			uiPopupGameNotice			= Add<PUIPopupGameNotice>("Popup (Game Notice)");
-			uiPopupHeartShop			= Add<PUIPopupHeartShop>("Popup (Heart Shop)");
-			uiPopupInputHungryCoupon	= Add<PUIPopupInputHungryCoupon>("Popup (Input Hungry Coupon)");
-			uiPopupItemShop				= Add<PUIPopupItemShop>("Popup (Item Shop)");
-			uiPopupLab					= Add<PUIPopupLab>("Popup (Lab)");
-			uiPopupLabCloverConfirm		= Add<PUIPopupLabCloverConfirm>("Popup (Lab Clover Confirm)");
-			uiPopupLabUnlockConfirm		= Add<PUIPopupLabUnlockConfirm>("Popup (Lab Unlock Confirm)");
-			uiPopupLevel				= Add<PUIPopupLevel>("Popup (Level)");
-			uiPopupLevelLocked			= Add<PUIPopupLevelLocked>("Popup (Level Locked)");
-			uiPopupLevelMaxClear		= Add<PUIPopupLevelMaxClear>("Popup (Level Max Clear)");
-			uiPopupLevelReward			= Add<PUIPopupLevelReward>("Popup (Level Reward)");
-			uiPopupMailBox				= Add<PUIPopupMailBox>("Popup (MailBox)");
-			uiPopupMailBoxConfirm		= Add<PUIPopupMailBoxConfirm>("Popup (MailBox Confirm)");
-			uiPopupNoResponse			= Add<PUIPopupNoResponse>("Popup (No Response)");
-			uiPopupNotEnoughBerry		= Add<PUIPopupNotEnoughBerry>("Popup (Not Enough Berry)");
-			uiPopupNotEnoughClover		= Add<PUIPopupNotEnoughClover>("Popup (Not Enough Clover)");
-			uiPopupNotEnoughTCoin		= Add<PUIPopupNotEnoughTCoin>("Popup (Not Enough TCoin)");
-			uiPopupNotification			= Add<PUIPopupNotification>("Popup (Notification)");
-			uiPopupQuest				= Add<PUIPopupQuest>("Popup (Quest)");
-			uiPopupQuestNotify			= Add<PUIPopupQuestNotify>("Popup (Quest Notify)");
-			uiPopupRewardGetFlower		= Add<PUIPopupRewardGetFlower>("Popup (Reward GetFlower)");
-			uiPopupRewardLevelClear		= Add<PUIPopupRewardLevelClear>("Popup (Reward LevelClear)");
-			uiPopupRewardStrawberryLevel_A = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "A");
-			uiPopupRewardStrawberryLevel_B = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "B");
-			uiPopupRewardStrawberryLevel_C = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "C");
-			uiPopupRewardStrawberryLevel_D = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "D");
-			uiPopupRewardStrawberryLevel_E = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "E");
-			uiPopupRoulette				= Add<PUIPopupRoulette>("Popup (Roulette)");
-			uiPopupRouletteResult		= Add<PUIPopupRouletteResult>("Popup (Roulette Result)");
-			uiPopupWorldMapNext			= Add<PUIPopupWorldMapNext>("Popup (World Map Next)");
-			uiPopupWorldNavi			= Add<PUIPopupWorldNavi>("Popup (World Navi)");
-			uiPopupWrongCouponNumber	= Add<PUIPopupWrongCouponNumber>("Popup (Wrong Coupon Number)");
-			uiPoupStrawberryShop		= Add<PUIPopupStrawberryShop>("Popup (Strawberry Shop)");
-			uiRandomAdsReward			= Add<PUIPopupGetCrossAdsRewards>("Popup (Random Ads Reward)");
+			Destroy(transform.GetChild(i).gameObject);
 		}
+		uiPopupAppClose				= Add<PUIPopupAppClose>("Popup (App Close)");
+		uiPopupAppOption			= Add<PUIPopupAppOption>("Popup (App Option)");
+		uiPopupBattleZone			= Add<PUIPopupBattleZone>("Popup (Battle Zone)");
+		uiPopupBoosterBag			= Add<PUIPopupBoosterBag>("Popup (Booster Bag)");
+		uiPopupCheckMailBox			= Add<PUIPopupCheckMailBox>("Popup (Check MailBox)");
+		uiPopupCloudService			= Add<PUIPopupCloudService>("Popup (Cloud Service)");
+		uiPopupConfirmGetFreeHeart	= Add<PUIPopupConfirmGetFreeHeart>("Popup (Confirm Get Free Heart)");
+		uiPopupConfirmItemPurchase	= Add<PUIPopupConfirmItemPurchase>("Popup (Confirm Item Purchase)");
+		uiPopupDailyGift			= Add<PUIPopupDailyGift>("Popup (Daily Gift)");
+		uiPopupEventDetails			= Add<PUIPopupEventDetails>("Popup (Event Details)");
+		uiPopupEventLevel			= Add<PUIPopupEventLevel>("Popup (Event Level)");
+		uiPopupEventList			= Add<PUIPopupEventList>("Popup (Event List)");
+		uiPopupFBConnectCheck		= Add<PUIPopupFBConnetCheck>("Popup (FB Connect Check)");
+		uiPopupFBConnected			= Add<PUIPopupFBConnected>("Popup (FB Connected)");
+		uiPopupFBNeedConnection		= Add<PUIPopupFBNeedConnection>("Popup (FB Need Connection)");
+		uiPopupFBShared				= Add<PUIPopupFBShared>("Popup (FB Shared)");
+		uiPopupGameNotice			= Add<PUIPopupGameNotice>("Popup (Game Notice)");
+		uiPopupHeartShop			= Add<PUIPopupHeartShop>("Popup (Heart Shop)");
+		uiPopupInputHungryCoupon	= Add<PUIPopupInputHungryCoupon>("Popup (Input Hungry Coupon)");
+		uiPopupItemShop				= Add<PUIPopupItemShop>("Popup (Item Shop)");
+		uiPopupLab					= Add<PUIPopupLab>("Popup (Lab)");
+		uiPopupLabCloverConfirm		= Add<PUIPopupLabCloverConfirm>("Popup (Lab Clover Confirm)");
+		uiPopupLabUnlockConfirm		= Add<PUIPopupLabUnlockConfirm>("Popup (Lab Unlock Confirm)");
+		uiPopupLevel				= Add<PUIPopupLevel>("Popup (Level)");
+		uiPopupLevelLocked			= Add<PUIPopupLevelLocked>("Popup (Level Locked)");
+		uiPopupLevelMaxClear		= Add<PUIPopupLevelMaxClear>("Popup (Level Max Clear)");
+		uiPopupLevelReward			= Add<PUIPopupLevelReward>("Popup (Level Reward)");
+		uiPopupMailBox				= Add<PUIPopupMailBox>("Popup (MailBox)");
+		uiPopupMailBoxConfirm		= Add<PUIPopupMailBoxConfirm>("Popup (MailBox Confirm)");
+		uiPopupNoResponse			= Add<PUIPopupNoResponse>("Popup (No Response)");
+		uiPopupNotEnoughBerry		= Add<PUIPopupNotEnoughBerry>("Popup (Not Enough Berry)");
+		uiPopupNotEnoughClover		= Add<PUIPopupNotEnoughClover>("Popup (Not Enough Clover)");
+		uiPopupNotEnoughTCoin		= Add<PUIPopupNotEnoughTCoin>("Popup (Not Enough TCoin)");
+		uiPopupNotification			= Add<PUIPopupNotification>("Popup (Notification)");
+		uiPopupQuest				= Add<PUIPopupQuest>("Popup (Quest)");
+		uiPopupQuestNotify			= Add<PUIPopupQuestNotify>("Popup (Quest Notify)");
+		uiPopupRewardGetFlower		= Add<PUIPopupRewardGetFlower>("Popup (Reward GetFlower)");
+		uiPopupRewardLevelClear		= Add<PUIPopupRewardLevelClear>("Popup (Reward LevelClear)");
+		uiPopupRewardStrawberryLevel_A = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "A");
+		uiPopupRewardStrawberryLevel_B = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "B");
+		uiPopupRewardStrawberryLevel_C = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "C");
+		uiPopupRewardStrawberryLevel_D = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "D");
+		uiPopupRewardStrawberryLevel_E = Add<PUIPopupRewardStrawberryLevelClear>("Popup (Reward StrawberryLevel)", "E");
+		uiPopupRoulette				= Add<PUIPopupRoulette>("Popup (Roulette)");
+		uiPopupRouletteResult		= Add<PUIPopupRouletteResult>("Popup (Roulette Result)");
+		uiPopupWorldMapNext			= Add<PUIPopupWorldMapNext>("Popup (World Map Next)");
+		uiPopupWorldNavi			= Add<PUIPopupWorldNavi>("Popup (World Navi)");
+		uiPopupWrongCouponNumber	= Add<PUIPopupWrongCouponNumber>("Popup (Wrong Coupon Number)");
+		uiPoupStrawberryShop		= Add<PUIPopupStrawberryShop>("Popup (Strawberry Shop)");
+		uiRandomAdsReward			= Add<PUIPopupGetCrossAdsRewards>("Popup (Random Ads Reward)");
 		HidePopups();
 
 		// the HUD starts inactive so that its scripts wake up after the badges are set
