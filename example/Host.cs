@@ -104,7 +104,7 @@ public static class Host
         switch (words[0])
         {
             case "wait": Player.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); return;
-            case "click": Send(FindActive(ref rest), rest); break;
+            case "click": Tap(FindActive(ref rest), rest); break;
             case "call": Send(FindAny(ref rest), rest); break;
             case "open": SetActive(FindAny(ref rest), true); break;
             case "close": SetActive(FindAny(ref rest), false); break;
@@ -178,6 +178,14 @@ public static class Host
     static void SetActive(GameObject go, bool active)
     {
         if (null != go) go.SetActive(active);
+    }
+
+    // NGUI's camera delivers no tap to an object whose collider is off
+    static void Tap(GameObject go, string rest)
+    {
+        Collider collider = null == go ? null : go.GetComponent<Collider>();
+        if (null != collider && !collider.enabled) Console.WriteLine(go.name + " can't be clicked: its collider is off");
+        else Send(go, rest);
     }
 
     static void Send(GameObject go, string rest)

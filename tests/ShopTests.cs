@@ -60,11 +60,11 @@ public class ShopTests : Game
         Assert.Equal(4, Items.GetAmount(PItemManager.E_TYPE.MoveInc));
 
         // billing packages answer unpaid: nothing is given
-        Do("click " + SHOP + "Package/Grid/Package-D/Button (Add Package) (IAP)");
-        Assert.Equal("₩27,000", Text(SHOP + "Package/Grid/Package-D/Button (Add Package) (IAP)/Label (Price)"));
+        Do("click " + SHOP + "Package/IAP/Grid/Package-D/Button (Add Package) (IAP)");
+        Assert.Equal("₩27,000", Text(SHOP + "Package/IAP/Grid/Package-D/Button (Add Package) (IAP)/Label (Price)"));
         Assert.Contains("Package D (₩27,000) Payment was not made.", console.ToString());
         Assert.Equal(0, Items.GetAmount(PItemManager.E_TYPE.Unicorn));
-        Assert.False(Active(SHOP + "Package/Collider"));
+        Assert.False(Active(SHOP + "Package/IAP/Collider"));
     }
 
     [Fact]

@@ -10,18 +10,16 @@ public class GAdmobManager : GSingletonMono<GAdmobManager>
     const float AD_LOAD_SEC = 5f;     // 광고를 다시 받는 시간
 
     bool m_IsReadyReward = false;
-
-    public bool bannerShown { get; private set; }
     #endregion
 
     public void ShowBanner()
     {
-        bannerShown = true;
+        Debug.Log("Ads: banner shown");
     }
 
     public void HideBanner()
     {
-        bannerShown = false;
+        Debug.Log("Ads: banner hidden");
     }
 
     public void RequestAds()
