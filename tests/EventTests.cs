@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // Events (Csv/Event: level clear needs 3 first clears, get flower 5 three-flower clears; infinity heart ran 2026-11-27..30). The tests move the
-// level-clear and get-flower windows of the table (2026-12-01..2027-02-28) around today, whatever today is.
+// level-clear, get-flower and strawberry-level windows of the table (2026-12-01..2027-02-28) around today, whatever today is.
 public class EventTests : Game
 {
     const string Hud = "UI Root (2D)/Hud (Worldmap)/", Ui = "PWorldMapUIManager/Popup (";
@@ -15,7 +15,7 @@ public class EventTests : Game
     {
         Host.Start();
         Do("wait 3");
-        foreach (PEvent e in Events.EL.Where(e => EType.LevelClear == e.Type || EType.GetFlower == e.Type))
+        foreach (PEvent e in Inst<PCsvManager>().csvEvent.list.Where(e => EType.InfinityHeart != e.Type))
         {
             e.StartTime = DateTime.Now.AddDays(-1);
             e.EndTime = DateTime.Now.AddDays(1);
@@ -124,20 +124,25 @@ public class EventTests : Game
         Assert.False(Active(Ui + "Reward GetFlower)"));
     }
 
-    // nothing here starts a strawberry level: the cleared flag is set as a saved game would hold it
+    void PlayStrawberryA()
+    {
+        Do("open " + Ui + "Event Level)", "click " + Ui + "Event Level)/Grid/Event Level List(Clone)#1/Button (Play)", "wait 2",
+            "call UI Root (2D)/Popup (LevelClear) Init 0 12000 3", "wait 1", "click UI Root (2D)/Popup (LevelClear)/Button (Close)", "wait 3");
+    }
+
     [Fact]
-    public void SavedClearedStrawberryLevelOpensItsRewardOnce()
+    public void StrawberryLevelFromTheEventLevelPopupPaysItsRewardOnceAndMovesNoStage()
     {
         StartMapWhileEventsRun();
-        Events.StrawberryClearList[2].IsClearStrawberry = 1;
-        Events.Save(true);
+        PlayStrawberryA();
+        Assert.Contains("Map/Strawberry-A", console.ToString());
+        Assert.Equal(0, Inst<PWorldMapManager>().nowStageIndex);
+        Assert.Equal("Item-0 1, Cloverleaf 3, ItemBox-Chain", Slots("Reward StrawberryLevel) A"));
+        Do("click " + Ui + "Reward StrawberryLevel) A/Button (Get)");
+        Assert.Equal("PetDelete 1, Clover 3", Mails(PMailBoxManager.E_TYPE.E_STRAWBERRYLEVEL));
         Restart();
+        PlayStrawberryA();
         Assert.False(Active(Ui + "Reward StrawberryLevel) A"));
-        Assert.Equal("Item-3 1, Heart 2, ItemBox-Chain", Slots("Reward StrawberryLevel) C"));
-        Do("click " + Ui + "Reward StrawberryLevel) C/Button (Get)");
-        Assert.Equal("Cross 1, Heart 2", Mails(PMailBoxManager.E_TYPE.E_STRAWBERRYLEVEL));
-        Restart();
-        Assert.Equal(0, Events.StrawberryClearList[2].IsClearStrawberry);
-        Assert.False(Active(Ui + "Reward StrawberryLevel) C"));
+        Assert.Equal("PetDelete 1, Clover 3", Mails(PMailBoxManager.E_TYPE.E_STRAWBERRYLEVEL));
     }
 }

@@ -51,6 +51,18 @@ public class PUIPopupLevelClear : PUIBase
 		//별점표시
 		ShowGrade(grade);
 
+		//ver2.1 strawberry: the event level's clear marks its entry; no stage of the map moves, no clovers or chestnuts
+		if (GSingletonMono<PGameEventManager>.Inst.CheckStrawBerryLevel)
+		{
+			PGameEventManager.StrawberryLevel sl = GSingletonMono<PGameEventManager>.Inst.StrawberryClearList.Find(s => s.level == GSingletonMono<PWorldMapManager>.Inst.eventStageIndex);
+			sl.IsClearStrawberry = Mathf.Max(1, sl.IsClearStrawberry);
+			GSingletonMono<PGameEventManager>.Inst.changed = true;
+			goClearReward.SetActive(false);
+			goRewardNotice.SetActive(false);
+			getNutWindow.SetActive(false);
+			return;
+		}
+
 		var isFirstPlay = 1 >= GSingletonMono<PWorldMapManager>.Inst.GetStageClearCount(level);
 		if (isFirstPlay)
 		{

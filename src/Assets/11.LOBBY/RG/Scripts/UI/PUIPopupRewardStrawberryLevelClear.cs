@@ -42,12 +42,12 @@ public class PUIPopupRewardStrawberryLevelClear : PUIBase
 				GSingletonMono<PMailBoxManager>.Inst.Add(PMailBoxManager.E_TYPE.E_STRAWBERRYLEVEL, s_item[(int)Rewards[i].rewardtype], Rewards[i].rewardCount, 0);
 		}
 
-		// the one PCheckEvent shows: the first cleared strawberry level
+		// the one PCheckEvent shows: the first cleared strawberry level; taken (2), a replay pays nothing more
 		for (int i = 0; i < GSingletonMono<PGameEventManager>.Inst.StrawberryClearList.Count; i++)
 		{
 			if (1 == GSingletonMono<PGameEventManager>.Inst.StrawberryClearList[i].IsClearStrawberry)
 			{
-				GSingletonMono<PGameEventManager>.Inst.StrawberryClearList[i].IsClearStrawberry = 0;
+				GSingletonMono<PGameEventManager>.Inst.StrawberryClearList[i].IsClearStrawberry = 2;
 				break;
 			}
 		}
