@@ -15,6 +15,17 @@ public class IntroTests : Game
         Assert.Equal(Localization.Get("Intro_Greeting"), Text("UI Root (2D)/Intro/Label (Desc)"));
         Assert.Equal("ver. " + Application.version, Text("UI Root (2D)/Intro/Label (Version)"));
         Assert.True(Active("UI Root (2D)/Intro/Buttons/Button (Start)"));
+
+        // a loaded achievement is found from the load's callback; a login answers once, its time-out coming after
+        GVBGameServicesManager services = Inst<GVBGameServicesManager>();
+        services.ReportProgressWithGlobalID("Level10", 1, null);
+        VoxelBusters.NativePlugins.Achievement found = null;
+        services.LoadAchievements(error => found = services.FindAchievement("Level10"));
+        Assert.Equal(100, found.PercentageCompleted);
+        int answers = 0;
+        services.Login((success, error) => ++answers, 10);
+        services.SendMessage("OnLoginTimeOut");
+        Assert.Equal(1, answers);
         Do("click UI Root (2D)/Intro/Buttons/Button (Start)", "wait 1");
         Assert.Equal("Map", SceneManager.GetActiveScene().name);
     }

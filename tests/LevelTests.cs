@@ -47,6 +47,13 @@ public class LevelTests : Game
 		Assert.Equal("Bgm(InGame)", Inst<GSoundManager>().GetComponent<AudioSource>().clip.name);
 		Do("click " + R + "Popup (Mission)/Animation OnEndOfAnimation");
 		Assert.False(Active(R + "Popup (Mission)"));
+
+		// all clear only once both missions are done (the third is none)
+		PHudMission mission = Inst<PUIManager>().hudMission;
+		mission.Complete(0, 0);
+		Assert.False(mission.isClearAll());
+		mission.Complete(1, 0);
+		Assert.True(mission.isClearAll());
 	}
 
 	[Fact]

@@ -196,7 +196,7 @@ public class ShopTests : Game
         Assert.Equal(Localization.Get("Cloud_load"), Text(CLOUD + "Label (Msg)"));
         Do("click " + CLOUD + "Success/Button (OK)", "wait 1");
         Assert.Equal(50, User.Berry);
-        Assert.Equal("[b]50[b]", Text(HUD + "Strawberry/Label (Count)"));
+        Assert.Equal("[b]50[/b]", Text(HUD + "Strawberry/Label (Count)"));
         Assert.False(Active(POP + "Cloud Service)"));
     }
 

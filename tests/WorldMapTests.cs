@@ -130,7 +130,7 @@ public class WorldMapTests : Game
         Assert.Equal(50, User.Berry);
         Assert.Equal(50, User.Clover);
         Assert.Equal(5, Map.nowStageIndex);
-        Assert.Equal("[b]50[b]", Text(HUD + "Strawberry/Label (Count)"));
+        Assert.Equal("[b]50[/b]", Text(HUD + "Strawberry/Label (Count)"));
         Assert.Equal("StageButton", GameObject.Find(M1 + "Stage-5/Sprite (StageBtn)").GetComponent<UISprite>().spriteName);
         Assert.True(Active(M1 + "Stage-6/Navi(Clone)"));
     }

@@ -82,6 +82,9 @@ public class PUIPopupQuestNode : PUIBase {
     }
 
     void Update() {
+        if (!Debug.isDebugBuild)
+            return;
+
         if (Input.GetKeyUp(KeyCode.Alpha1)) {
             GSingletonMono<PQuestManager>.Inst.AddCount("Level", "Flower");
             return;

@@ -74,7 +74,7 @@ public class PUIPopupRoulette : PUIBase {
         spinClover.text = string.Format("[b]-{0}[/b]", 10);
         GSingletonMono<PEscapeManager>.Inst.Push(this.gameObject, "OnClose");
 
-        if (isAdsShowed)
+        if (isAdsShowed || PlayerPrefs.HasKey("freeSpinTime"))
         {
             CheckTime();
         }

@@ -98,7 +98,7 @@ public class PBoosterItem {
         }
     }
 
-    public string ToString() {
+    public override string ToString() {
         return string.Format("{0} cnt={1} berry={2}", itemName, count, berry);
     }
 }

@@ -175,10 +175,7 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
     /// <param name="onCallback">On callback.</param>
     public void LoadPlayerCenteredScores(Leaderboard.LoadScoreCompletion onCallback)
     {
-        if (null == m_curLeaderboard)
-            return;
-
-        if( !available )
+        if( null == m_curLeaderboard || !available )
         {
             if( null != onCallback) onCallback(null, null, "error");
             return;
@@ -194,10 +191,7 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
 	/// <param name="onCallback">On callback.</param>
 	public void LoadTopScores(Leaderboard.LoadScoreCompletion onCallback)
 	{
-		if (null == m_curLeaderboard)
-			return;
-
-        if( !available )
+        if( null == m_curLeaderboard || !available )
         {
             if( null != onCallback) onCallback(null, null, "error");
             return;
@@ -209,10 +203,7 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
 
 	public void LoadMoreScores(eLeaderboardPageDirection eDirection, Leaderboard.LoadScoreCompletion onCallback)
 	{
-		if (null == m_curLeaderboard)
-			return;
-
-        if( !available )
+        if( null == m_curLeaderboard || !available )
         {
             if( null != onCallback) onCallback(null, null, "error");
             return;
@@ -347,14 +338,14 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
     {
         this.CancelInvoke("OnLoginTimeOut");
 
-        if( null != m_onLoginCallback ) m_onLoginCallback(success, error);
+        LocalUser.AuthenticationCompletion onCallback = m_onLoginCallback;
+        m_onLoginCallback = null;
+        if( null != onCallback ) onCallback(success, error);
     }
     #endregion
 
 	void OnLoadAchievementDescriptionsCB(AchievementDescription[] _descriptions, string _error)
 	{
-        if( null != m_onAchievementDesc ) m_onAchievementDesc(!string.IsNullOrEmpty(_error));
-
 		if (string.IsNullOrEmpty(_error))
         {
             if( null != _descriptions )
@@ -370,12 +361,12 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
         {
 			Debug.LogError(_error);
         }
+
+        if( null != m_onAchievementDesc ) m_onAchievementDesc(!string.IsNullOrEmpty(_error));
 	}
 		
 	void OnLoadAchievementsCB(Achievement[] _achievements, string _error)
 	{
-        if( null != m_onAchievement ) m_onAchievement(!string.IsNullOrEmpty(_error));
-
 		if (string.IsNullOrEmpty(_error))
 		{
 			if( null != _achievements )
@@ -391,6 +382,8 @@ public class GVBGameServicesManager : GSingletonMono<GVBGameServicesManager>
 		{
 			Debug.LogError(_error);
 		}
+
+        if( null != m_onAchievement ) m_onAchievement(!string.IsNullOrEmpty(_error));
 	}
 
 	public static void OnLoginCB (bool _success, string _error)

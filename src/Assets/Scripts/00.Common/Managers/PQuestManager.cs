@@ -63,10 +63,21 @@ public class PQuestManager : GSingletonMono<PQuestManager>
         return count;
     }
 
-    // open quests not yet announced; marks them announced
+    // open quests not yet announced
     public int CheckNewQuest()
     {
         int count = 0;
+        foreach (PQuest csv in GSingletonMono<PCsvManager>.Inst.csvQuest.list)
+        {
+            if (IsOpen(csv) && Get(csv.seq).isNew)
+                ++count;
+        }
+        return count;
+    }
+
+    // marks the open quests announced
+    public void ClearNewNode()
+    {
         foreach (PQuest csv in GSingletonMono<PCsvManager>.Inst.csvQuest.list)
         {
             if (!IsOpen(csv))
@@ -78,9 +89,7 @@ public class PQuestManager : GSingletonMono<PQuestManager>
 
             status.isNew = false;
             changed = true;
-            ++count;
         }
-        return count;
     }
     #endregion
 

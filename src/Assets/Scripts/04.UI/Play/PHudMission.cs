@@ -36,7 +36,7 @@ public class PHudMission : PUIBase
     {
         for (int i = 0; i < 3; i++)
         {
-            if (missionComplete[i] == true)
+            if (missionComplete[i] == false)
             {
                 return false;
             }
@@ -52,10 +52,12 @@ public class PHudMission : PUIBase
             if (null != sprMissions[i])
             {
                 GSingletonMono<GPoolManager>.Inst.Delete(sprMissions[i]);
+                sprMissions[i] = null;
             }
             if (null != sprCheck[i])
             {
                 GSingletonMono<GPoolManager>.Inst.Delete(sprCheck[i]);
+                sprCheck[i] = null;
             }
             missionComplete[i] = false;
         }
@@ -209,6 +211,9 @@ public class PHudMission : PUIBase
     int tmpCnt = 3;
     void Update()
     {
+        if (!Debug.isDebugBuild)
+            return;
+
         if (Input.GetKeyDown(KeyCode.Alpha6))
         {
             Complete(0, --tmpCnt);

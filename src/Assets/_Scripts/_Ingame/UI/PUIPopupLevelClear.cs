@@ -63,7 +63,7 @@ public class PUIPopupLevelClear : PUIBase
 			return;
 		}
 
-		var isFirstPlay = 1 >= GSingletonMono<PWorldMapManager>.Inst.GetStageClearCount(level);
+		var isFirstPlay = 0 >= GSingletonMono<PWorldMapManager>.Inst.GetStageClearCount(level);
 		if (isFirstPlay)
 		{
 			++GSingletonMono<PGameEventManager>.Inst.LevelClear;

@@ -47,7 +47,6 @@ public class PSceneAdmob : MonoBehaviour
         else
         {
             GSingletonMono<PPlayManager>.Inst.requestAds = false;
-            SceneManager.LoadScene("Map");
             GSingletonMono<GAdmobManager>.Inst.ShowInterstitial(OnAdmobCompleteCB);
         }
     }

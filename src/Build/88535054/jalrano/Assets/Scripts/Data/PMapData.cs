@@ -75,6 +75,7 @@ public class MapFileHeader
 		for (i = 0; i < missionType.Length; ++i)
 		{
 			missionType[i] = EMission.NONE;
+			missionCnt[i] = 0;
 		}
 
 		for (i = 0; i < isSpecialPet.Length; ++i)

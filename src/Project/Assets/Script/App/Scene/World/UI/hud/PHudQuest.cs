@@ -49,16 +49,16 @@ public class PHudQuest : PUIBase
     {
         if(cacheLv == GSingletonMono<PWorldMapManager>.Inst.Lv)
             return false;
+
+        if(GSingletonMono<PWorldMapUIManager>.Inst.uiPopupNotification.gameObject.activeSelf)
+            return false;
         cacheLv = GSingletonMono<PWorldMapManager>.Inst.Lv;
 
         if (GSingletonMono<PQuestManager>.Inst.CheckNewQuest() <= 0)
             return false;
 
-        if(GSingletonMono<PWorldMapUIManager>.Inst.uiPopupNotification.gameObject.activeSelf)
-            return false;
-
         GSingletonMono<PWorldMapUIManager>.Inst.uiPopupLevel.gameObject.SetActive(false);
-        GSingletonMono<PLabManager>.Inst.ClearNewNode();
+        GSingletonMono<PQuestManager>.Inst.ClearNewNode();
         GSingletonMono<PWorldMapUIManager>.Inst.uiPopupQuestNotify.gameObject.SetActive(true);
         return true;
     }

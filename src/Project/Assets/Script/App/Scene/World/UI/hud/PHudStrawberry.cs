@@ -18,7 +18,7 @@ public class PHudStrawberry : PUIBase
 
     public void SetCount(int count)
     {
-        lbCount.text = string.Format("[b]{0}[b]", count.ToString("n0"));
+        lbCount.text = string.Format("[b]{0}[/b]", count.ToString("n0"));
     }
 
     public void OnShop()

@@ -94,9 +94,10 @@ public class PUIPopupDailyGift : PUIBase
         {
             DateTime prev = DateTime.Parse(GSingletonMono<PUserManager>.Inst.StrDailyGift);
             TimeSpan elapsed = DateTime.Now.Subtract(prev);
-            int reaminHour = 23 - elapsed.Hours;
-            int remainMin  = 59 - elapsed.Minutes;
-            int remainSec  = 60 - elapsed.Seconds;
+            TimeSpan remain = TimeSpan.FromDays(1) - elapsed;
+            int reaminHour = remain.Hours;
+            int remainMin  = remain.Minutes;
+            int remainSec  = remain.Seconds;
             nextRewardCounting.text = Localization.Get("DG_remaintime") + reaminHour + ":" + remainMin + ":" + remainSec;
         }
     }

@@ -77,6 +77,7 @@ public class PUIPopupDailyGiftNode : PUIBase
     public void Init(int pos)
     {
         this.pos = pos;
+        timeout = false;
 
         tmLock.SetActive(false);
         tmRelease.SetActive(true);
