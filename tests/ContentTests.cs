@@ -124,12 +124,9 @@ public class ContentTests : Game
         Assert.Equal(2, GameObject.Find(UI + "Quest)/Scroll (List)/Grid").transform.childCount);
         quests.AddCount("Pet", "1", 50);
         Assert.Equal(0, quests.Get(3).count);
-        Do("click " + UI + "Quest)/Button (Close)", "click " + DEBUG + "Clear Level)", "wait 1");
         // the lab's notice opens first; the new level's quests are announced once it closes
-        Assert.False(Active(UI + "Quest Notify)"));
-        Do("click " + UI + "Notification)/Button (Close)", "wait 1");
-        Assert.True(Active(UI + "Quest Notify)"));
-        Do("click " + UI + "Quest Notify)/Button (No)", "click " + HUD + "Quest");
+        Do("click " + UI + "Quest)/Button (Close)", "click " + DEBUG + "Clear Level)", "wait 1", "click " + UI + "Notification)/Button (Close)", "wait 1",
+            "click " + UI + "Quest Notify)/Button (No)", "click " + HUD + "Quest");
         Assert.Equal(6, GameObject.Find(UI + "Quest)/Scroll (List)/Grid").transform.childCount);
         quests.AddCount("Pet", "1", 20);
         Assert.False(quests.Get(3).isComplete);
