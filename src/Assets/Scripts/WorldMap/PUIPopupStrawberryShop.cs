@@ -2,7 +2,7 @@ using UnityEngine;
 using VoxelBusters.NativePlugins;
 
 /// <summary>
-/// <see cref="UIManager"/>
+/// <see cref="PWorldMapUIManager"/>
 /// </summary>
 public class PUIPopupStrawberryShop : PUIBase
 {

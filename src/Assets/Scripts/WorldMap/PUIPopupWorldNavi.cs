@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// <see cref="PUIWorldMapUI"/>
+/// <see cref="PWorldMapUIManager"/>
 /// </summary>
 public class PUIPopupWorldNavi : PUIBase
 {

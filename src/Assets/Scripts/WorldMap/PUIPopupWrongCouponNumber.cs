@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// <see cref="UIManager"/>
+/// <see cref="PWorldMapUIManager"/>
 /// </summary>
 public class PUIPopupWrongCouponNumber : PUIBase
 {

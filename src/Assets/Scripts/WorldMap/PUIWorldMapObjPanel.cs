@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// <see cref="UIManager"/>
+/// <see cref="PUIWorldmap"/>
 /// </summary>
 public class PUIWorldMapObjPanel : PUIBase
 {
