@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-14: lab, quests, mailbox, roulette, daily gift, battle zone; then the rules they rest on.
+// Lab, quests, mailbox, roulette, daily gift, battle zone; then the rules they rest on.
 public class ContentTests : Game
 {
     const string UI = "PWorldMapUIManager/Popup (", HUD = "UI Root (2D)/Hud (Worldmap)/", DEBUG = HUD + "TestEditLevel/Button (";

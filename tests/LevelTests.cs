@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The Level scene (jobs 21-26): HUD, boosters, clear, fail, out of moves, pause, tutorials, random skill and effects.
+// The Level scene: HUD, boosters, clear, fail, out of moves, pause, tutorials, random skill and effects.
 public class LevelTests : Game
 {
 	const string R = "UI Root (2D)/", HUD = R + "Panel (HUD)/", SLOT = HUD + "Item Slots/Slot-";
@@ -32,7 +32,7 @@ public class LevelTests : Game
 	static int Amount(int slot) { return int.Parse(Text(SLOT + slot + "/Amount/Label")); }
 
 	[Fact]
-	public void Job21_GoOnStage1ShowsMissionsMovesScoreAndTheMissionPopup()
+	public void GoOnStage1ShowsMissionsMovesScoreAndTheMissionPopup()
 	{
 		PlayStage1();
 		Assert.Equal("Level", SceneManager.GetActiveScene().name);
@@ -70,7 +70,7 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void Job22_BuyingAndUsingBoostersInPlay()
+	public void BuyingAndUsingBoostersInPlay()
 	{
 		PlayStage1();
 		user.Berry = 20;
@@ -128,7 +128,7 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void Job23_LevelClearRewardsAndNextOpensStage2sPopup()
+	public void LevelClearRewardsAndNextOpensStage2sPopup()
 	{
 		PlayStage1();
 		Do("call " + R + "Popup (LevelClear) Init 1 12000 3");
@@ -167,7 +167,7 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void Job24_FailOutOfMovesAndPause()
+	public void FailOutOfMovesAndPause()
 	{
 		PlayStage1();
 		play.score = 1234;
@@ -208,7 +208,7 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void Job25_TheLevelTutorialShowsOnce()
+	public void TheLevelTutorialShowsOnce()
 	{
 		StartMap();
 		string stage = "click " + R + "Map-1(Clone)/Panel_LevelNode/Location/Theme1/Stage-1 OnClickStage", tut = R + "Tutorial (Level)/";
@@ -223,7 +223,7 @@ public class LevelTests : Game
 	}
 
 	[Fact]
-	public void Job26_RandomSkillZombieAndBoardEffects()
+	public void RandomSkillZombieAndBoardEffects()
 	{
 		StartMap();
 		Play(5);

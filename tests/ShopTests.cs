@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-// Shops, coupons, options and the random ad (jobs 7, 8, 16, 17, 18)
+// Shops, coupons, options and the random ad
 public class ShopTests : Game
 {
     const string HUD = "UI Root (2D)/Hud (Worldmap)/";
