@@ -331,8 +331,7 @@ public class PMapData
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 
-			var data = Convert.FromBase64String(textAsset.text);
-			MemoryStream ms = new MemoryStream(data);
+			MemoryStream ms = new MemoryStream(Convert.FromBase64String(textAsset.text));
 
 			header = (MapFileHeader)bf.Deserialize(ms);
 			tiles = (List<Tile>)bf.Deserialize(ms);
@@ -414,8 +413,7 @@ public class PMapData
 
 				int index = y * 9 + x;
 				int newIndex = y * width + x;
-				E_TYPE tileType = (E_TYPE)tiles[index].val;
-				data[newIndex] = tileType;
+				data[newIndex] = (E_TYPE)tiles[index].val;
 			}
 		}
 	}

@@ -11,7 +11,7 @@ public class IntroUIManager : GSingletonMono<IntroUIManager>
 
 		GameObject prefab = Resources.Load("Prefabs/UI/Popup (Change Language)") as GameObject;
 		prefab.SetActive(false);
-		GameObject go = Instantiate(prefab, transform) as GameObject;
+		GameObject go = Instantiate(prefab, transform);
 		go.name = "Popup (Change Language)";
 		uiChangeLanguage = go.GetComponent<PUIPopupChangeLanguage>();
 	}

@@ -24,7 +24,7 @@ public class PTutorialManager : GSingletonMono<PTutorialManager>
 			return;
 
 		Transform parent = 0 < UIRoot.list.Count ? UIRoot.list[0].transform : null;
-		GameObject go = (GameObject)Instantiate(prefab, parent);
+		GameObject go = Instantiate(prefab, parent);
 		go.name = string.Format("Tutorial ({0})", name);
 		go.SetActive(true);
 

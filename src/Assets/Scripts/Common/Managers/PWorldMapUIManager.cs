@@ -164,7 +164,7 @@ public class PWorldMapUIManager : GSingletonMono<PWorldMapUIManager>
 	{
 		GameObject prefab = Resources.Load("Prefabs/UI/" + name) as GameObject;
 		prefab.SetActive(false);
-		GameObject go = Instantiate(prefab, parent) as GameObject;
+		GameObject go = Instantiate(prefab, parent);
 		go.name = null == suffix ? name : name + " " + suffix;
 		return go;
 	}
