@@ -38,23 +38,23 @@ public class PWorldMapData : MonoBehaviour
     public void Load()
     {
         Transform uiTheme = null;
-        int mapID = 1;
         int themeID = 1;
+        int mapID = 1;
         PUIWorldmap uiWorldmap = null;
         int startIndex = 0;
 
-        while (null != (uiWorldmap = Resources.Load<PUIWorldmap>("Prefabs/Worldmap/Map-" + themeID.ToString())))
+        while (null != (uiWorldmap = Resources.Load<PUIWorldmap>("Prefabs/Worldmap/Map-" + mapID.ToString())))
         {
             m_listStartIndex.Add(startIndex);
 
-            mapID = uiWorldmap.themeIndex;
-            while (null != (uiTheme = uiWorldmap.transform.Find(string.Format("Panel_LevelNode/Location/Theme{0}", mapID))))
+            themeID = uiWorldmap.themeIndex;
+            while (null != (uiTheme = uiWorldmap.transform.Find(string.Format("Panel_LevelNode/Location/Theme{0}", themeID))))
             {
                 startIndex += uiTheme.childCount;
-                mapID++;
+                themeID++;
             }
 
-            themeID++;
+            mapID++;
         }
     }
 

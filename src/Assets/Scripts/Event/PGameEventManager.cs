@@ -87,13 +87,13 @@ public class PGameEventManager : GSingletonMono<PGameEventManager>
     // LevelClear|GetFlower|IsRewardLevelClear|IsRewardGetFlower|IsClearStrawberry,... (A..E)
     public void Load()
     {
-        string[] v = GCryptPlayerPrefs.GetString("PGameEventManager").Split('|');
-        bool saved = 5 == v.Length;
-        m_cvLevelClear.value = saved ? GValueParse.IntParse(v[0]) : 0;
-        m_cvGetFlower.value = saved ? GValueParse.IntParse(v[1]) : 0;
-        m_cvRewardLevelClear.value = saved && GValueParse.BoolParse(v[2]);
-        m_cvRewardGetFlower.value = saved && GValueParse.BoolParse(v[3]);
-        string[] clear = saved ? v[4].Split(',') : new string[0];
+        string[] fields = GCryptPlayerPrefs.GetString("PGameEventManager").Split('|');
+        bool saved = 5 == fields.Length;
+        m_cvLevelClear.value = saved ? GValueParse.IntParse(fields[0]) : 0;
+        m_cvGetFlower.value = saved ? GValueParse.IntParse(fields[1]) : 0;
+        m_cvRewardLevelClear.value = saved && GValueParse.BoolParse(fields[2]);
+        m_cvRewardGetFlower.value = saved && GValueParse.BoolParse(fields[3]);
+        string[] clear = saved ? fields[4].Split(',') : new string[0];
         for (int i = 0; i < StrawberryClearList.Count; ++i)
             StrawberryClearList[i].IsClearStrawberry = i < clear.Length ? GValueParse.IntParse(clear[i]) : 0;
         changed = false;

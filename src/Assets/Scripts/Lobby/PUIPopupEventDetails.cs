@@ -38,17 +38,17 @@ public class PUIPopupEventDetails : PUIBase
 
 	public void SetTitleImg(string eventName)
 	{
-		string S = "Atlas/Popup/v3 Worldmap/HUD Popup/Events/Event List/";
+		string strPath = "Atlas/Popup/v3 Worldmap/HUD Popup/Events/Event List/";
 		switch(eventName) 
 		{
 		case("GameEvent (Level Clear)"):
-			titleImg.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>(S + "EventList-LevelClear");
+			titleImg.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>(strPath + "EventList-LevelClear");
 			break;
 		case("GameEvent (Get Flower)"):
-			titleImg.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>(S + "EventList-GetFlower");
+			titleImg.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>(strPath + "EventList-GetFlower");
 			break;
 		case("GameEvent (Infinity Heart)"):
-			titleImg.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>(S + "EventList-InfinityHeart");
+			titleImg.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>(strPath + "EventList-InfinityHeart");
 			break;
 		}
 	}

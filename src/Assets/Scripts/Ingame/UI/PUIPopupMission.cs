@@ -28,23 +28,23 @@ public class PUIPopupMission : PUIBase
 		EMission[] missionType = GSingletonMono<PBlockManager>.Inst.map.missionType;
 		int[] missionCnt = GSingletonMono<PBlockManager>.Inst.map.missionCnt;
 
-		int num = 0;
+		int missionCount = 0;
 		for (int i = 0; i < missionType.Length; i++)
 		{
 			if (EMission.Empty == missionType[i])
 			{
 				break;
 			}
-			num++;
+			missionCount++;
 		}
-		string holderPath = string.Format("Animation/Mission Location/Mission-{0}/MissionIcon-{0}-", num);
-		string labelPath = string.Format("Animation/Mission Location/Mission-{0}/Label (Mission)-{0}-", num);
+		string holderPath = string.Format("Animation/Mission Location/Mission-{0}/MissionIcon-{0}-", missionCount);
+		string labelPath = string.Format("Animation/Mission Location/Mission-{0}/Label (Mission)-{0}-", missionCount);
 
-		this.sprMissions = new GameObject[num];
+		this.sprMissions = new GameObject[missionCount];
 
 		base.gameObject.SetActive(true);
 
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < missionCount; i++)
 		{
 			var path = string.Format("{0}{1}", holderPath, i);
 			Transform tmHolder = GameObject.Find(path).transform;
