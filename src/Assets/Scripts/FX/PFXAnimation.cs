@@ -151,7 +151,7 @@ public class PFXAnimation : MonoBehaviour {
                 // 앞에서 OnAnimationDestroy()에서 생성하는 오브젝트도 이미 파괴 되므로 갱신만 한다.
                 blockSlot.item.Reset();
                 // 대신 삭제는 해야 한다.
-                GSingletonMono<GPoolManager>.Inst.Delete(blockSlot.item.gameObject as GameObject);
+                GSingletonMono<GPoolManager>.Inst.Delete(blockSlot.item.gameObject);
                 // Block Item을 다시 만든다. 주의! null == block 일수 있다.
                 PBlockItem.Create(blockSlot, type, Vector3.zero);
             }

@@ -52,7 +52,6 @@ public class PFXBoosterChangePos : MonoBehaviour
             return null;
         //--------------------------------------------------
         PFXBoosterChangePos fx = goFx.GetComponent<PFXBoosterChangePos>();
-        Transform tmCache = fx.transform;
         //--------------------------------------------------
         fx.m_slot = slotDst;
         fx.m_item = slotSrc.item;

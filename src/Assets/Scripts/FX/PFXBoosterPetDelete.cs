@@ -115,7 +115,6 @@ public class PFXBoosterPetDelete : MonoBehaviour
             return null;
         //--------------------------------------------------
         PFXBoosterPetDelete fx = goFx.GetComponent<PFXBoosterPetDelete>();
-        Transform tmCache = fx.transform;
         //--------------------------------------------------
         fx.m_slot = slot;        
         //--------------------------------------------------

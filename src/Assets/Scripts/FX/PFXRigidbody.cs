@@ -28,7 +28,6 @@ public class PFXRigidbody : MonoBehaviour
     {
         for (int i = 0; i < m_rigidBody.Length; ++i)
         {
-            Transform tmCache = m_rigidBody[i].transform;
             m_rigidBody[i].useGravity = true;
             m_rigidBody[i].isKinematic = false;
             //--------------------------------------------------

@@ -46,8 +46,7 @@ public class PUIPopupMission : PUIBase
 
 		for (int i = 0; i < missionCount; i++)
 		{
-			var path = string.Format("{0}{1}", holderPath, i);
-			Transform tmHolder = GameObject.Find(path).transform;
+			Transform tmHolder = GameObject.Find(string.Format("{0}{1}", holderPath, i)).transform;
 			if (Make(i, tmHolder, missionType[i]))
 			{
 				GameObject goLabel = GameObject.Find(string.Format("{0}{1}", labelPath, i));
