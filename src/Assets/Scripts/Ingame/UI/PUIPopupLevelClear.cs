@@ -69,8 +69,8 @@ public class PUIPopupLevelClear : PUIBase
 			++GSingletonMono<PGameEventManager>.Inst.LevelClear;
 		}
 		//별점 3을 받았을때 최초클리어 이후에만 체크
-		if (3 != GSingletonMono<PWorldMapManager>.Inst.GetStageClearGrade(level) &&  //기존에 3을 받았는지 체크
-			3 == grade)                                                              //지금 3을 받았는지 체크
+		if (MAX_GRADE != GSingletonMono<PWorldMapManager>.Inst.GetStageClearGrade(level) &&  //기존에 3을 받았는지 체크
+			MAX_GRADE == grade)                                                              //지금 3을 받았는지 체크
 		{
 			GSingletonMono<PQuestManager>.Inst.AddCount("Level", "Flower", 1);
 			++GSingletonMono<PGameEventManager>.Inst.GetFlower;
