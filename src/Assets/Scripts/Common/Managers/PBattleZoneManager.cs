@@ -113,17 +113,17 @@ public class PBattleZoneManager : GSingletonMono<PBattleZoneManager>
     // IsPlay|activity|facebookCount|battle time|status;status;...
     public void Load()
     {
-        string[] v = GCryptPlayerPrefs.GetString("PBattleZoneManager").Split('|');
+        string[] fields = GCryptPlayerPrefs.GetString("PBattleZoneManager").Split('|');
         m_listStatus.Clear();
-        if (5 == v.Length)
+        if (5 == fields.Length)
         {
-            m_cvPlay.value = GValueParse.BoolParse(v[0]);
-            m_cvActivity.value = GValueParse.IntParse(v[1]);
-            m_cvFacebookCount.value = GValueParse.IntParse(v[2]);
-            m_battleTime.Attach(v[3]);
-            if (0 < v[4].Length)
+            m_cvPlay.value = GValueParse.BoolParse(fields[0]);
+            m_cvActivity.value = GValueParse.IntParse(fields[1]);
+            m_cvFacebookCount.value = GValueParse.IntParse(fields[2]);
+            m_battleTime.Attach(fields[3]);
+            if (0 < fields[4].Length)
             {
-                foreach (string s in v[4].Split(';'))
+                foreach (string s in fields[4].Split(';'))
                     m_listStatus.Add(PBattleZoneStatus.Parse(s));
             }
         }

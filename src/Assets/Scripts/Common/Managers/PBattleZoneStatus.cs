@@ -14,13 +14,13 @@ public class PBattleZoneStatus
 
     public static PBattleZoneStatus Parse(string str)
     {
-        string[] v = str.Split('&');
+        string[] fields = str.Split('&');
         PBattleZoneStatus status = new PBattleZoneStatus();
-        status.isWin = GValueParse.BoolParse(v[0]);
-        status.isNew = GValueParse.BoolParse(v[1]);
-        status.csvMsgSeq = GValueParse.IntParse(v[2]);
-        status.type = (PItemManager.E_TYPE)GValueParse.IntParse(v[3]);
-        status.count = GValueParse.IntParse(v[4]);
+        status.isWin = GValueParse.BoolParse(fields[0]);
+        status.isNew = GValueParse.BoolParse(fields[1]);
+        status.csvMsgSeq = GValueParse.IntParse(fields[2]);
+        status.type = (PItemManager.E_TYPE)GValueParse.IntParse(fields[3]);
+        status.count = GValueParse.IntParse(fields[4]);
         return status;
     }
 }

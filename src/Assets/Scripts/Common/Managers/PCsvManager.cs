@@ -12,10 +12,10 @@ public class PCsvManager : GSingletonMono<PCsvManager>
         public void Load(string name)
         {
             list.Clear();
-            foreach (string[] v in PCsvRow.Read(name))
+            foreach (string[] cols in PCsvRow.Read(name))
             {
                 T row = new T();
-                row.Parse(v);
+                row.Parse(cols);
                 list.Add(row);
             }
         }
@@ -55,9 +55,9 @@ public class PCsvManager : GSingletonMono<PCsvManager>
             PBattlezoneMsg msg = list.Find(r => r.seq == seq && r.isWin == isWin);
             if (null == msg)
             {
-                List<PBattlezoneMsg> l = list.FindAll(r => r.isWin == isWin);
-                if (0 == l.Count) return string.Empty;
-                msg = l[Random.Range(0, l.Count)];
+                List<PBattlezoneMsg> msgs = list.FindAll(r => r.isWin == isWin);
+                if (0 == msgs.Count) return string.Empty;
+                msg = msgs[Random.Range(0, msgs.Count)];
             }
             return msg.ToString();
         }
@@ -71,13 +71,13 @@ public class PCsvManager : GSingletonMono<PCsvManager>
         public void Load(string name)
         {
             list.Clear();
-            foreach (string[] v in PCsvRow.Read(name))
+            foreach (string[] cols in PCsvRow.Read(name))
             {
-                PPackage pack = new PPackage(v[1], GValueParse.IntParse(v[2]), GValueParse.IntParse(v[0]));
-                foreach (string item in v[3].Split(';'))
+                PPackage pack = new PPackage(cols[1], GValueParse.IntParse(cols[2]), GValueParse.IntParse(cols[0]));
+                foreach (string item in cols[3].Split(';'))
                 {
-                    string[] s = item.Split(':');
-                    pack.Add(s[0], (PItemManager.E_TYPE)System.Enum.Parse(typeof(PItemManager.E_TYPE), s[1]), GValueParse.IntParse(s[2]));
+                    string[] parts = item.Split(':');
+                    pack.Add(parts[0], (PItemManager.E_TYPE)System.Enum.Parse(typeof(PItemManager.E_TYPE), parts[1]), GValueParse.IntParse(parts[2]));
                 }
                 list.Add(pack);
             }

@@ -24,17 +24,17 @@ public class PItemManager : GSingletonMono<PItemManager>
 
 	public bool changed = false;
 
-	public void Add(E_TYPE type, int n)
+	public void Add(E_TYPE type, int amount)
 	{
 		PUserManager user = GSingletonMono<PUserManager>.Inst;
 		switch (type)
 		{
-		case E_TYPE.Heart:	user.Heart += n;	break;
-		case E_TYPE.Clover:	user.Clover += n;	break;
-		case E_TYPE.Berry:	user.Berry += n;	break;
+		case E_TYPE.Heart:	user.Heart += amount;	break;
+		case E_TYPE.Clover:	user.Clover += amount;	break;
+		case E_TYPE.Berry:	user.Berry += amount;	break;
 		case E_TYPE.Total:	break;
 		default:
-			m_cvAmount[(int)type].value += n;
+			m_cvAmount[(int)type].value += amount;
 			changed = true;
 			break;
 		}

@@ -119,11 +119,11 @@ public class PLabManager : GSingletonMono<PLabManager>
     public void Load()
     {
         m_listStatus.Clear();
-        string[] v = GCryptPlayerPrefs.GetString("PLabManager").Split('|');
-        m_cvOpenPopup.value = GValueParse.BoolParse(v[0]);
-        if (1 < v.Length && 0 < v[1].Length)
+        string[] fields = GCryptPlayerPrefs.GetString("PLabManager").Split('|');
+        m_cvOpenPopup.value = GValueParse.BoolParse(fields[0]);
+        if (1 < fields.Length && 0 < fields[1].Length)
         {
-            foreach (string s in v[1].Split(';'))
+            foreach (string s in fields[1].Split(';'))
                 m_listStatus.Add(PLabStatus.Parse(s));
         }
         changed = false;

@@ -28,12 +28,12 @@ public class PLabStatus
     public static PLabStatus Parse(string str)
     {
         PLabStatus status = new PLabStatus();
-        string[] v = str.Split('&');
-        if (3 == v.Length)
+        string[] fields = str.Split('&');
+        if (3 == fields.Length)
         {
-            status.type = (E_TYPE)GValueParse.IntParse(v[0]);
-            status.isNew = GValueParse.BoolParse(v[1]);
-            status.remainTime.Attach(v[2]);
+            status.type = (E_TYPE)GValueParse.IntParse(fields[0]);
+            status.isNew = GValueParse.BoolParse(fields[1]);
+            status.remainTime.Attach(fields[2]);
         }
         return status;
     }

@@ -30,7 +30,7 @@ public class PMail
 
 	public static PMail Parse(string str)
 	{
-		int[] v = System.Array.ConvertAll(str.Split(','), GValueParse.IntParse);
-		return new PMail(v[0], (PMailBoxManager.E_TYPE)v[1], (PItemManager.E_TYPE)v[2], v[3], v[4]);
+		int[] fields = System.Array.ConvertAll(str.Split(','), GValueParse.IntParse);
+		return new PMail(fields[0], (PMailBoxManager.E_TYPE)fields[1], (PItemManager.E_TYPE)fields[2], fields[3], fields[4]);
 	}
 }

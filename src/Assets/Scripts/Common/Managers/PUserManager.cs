@@ -117,27 +117,27 @@ public class PUserManager : GSingletonMono<PUserManager>
 	public void Load()
 	{
 		string str = GCryptPlayerPrefs.GetString("PUserManager");
-		string[] s = (string.IsNullOrEmpty(str) ? NEW_GAME : str).Split('|');
+		string[] fields = (string.IsNullOrEmpty(str) ? NEW_GAME : str).Split('|');
 
-		m_cvHeart.value		= GValueParse.IntParse(s[0]);
-		Berry				= GValueParse.IntParse(s[1]);
-		Clover				= GValueParse.IntParse(s[2]);
-		Chestnut			= GValueParse.IntParse(s[3]);
-		NutPoint			= float.Parse(s[4], CultureInfo.InvariantCulture);
-		nutTime				= GValueParse.BoolParse(s[5]);
-		DailyGiftCnt		= GValueParse.IntParse(s[6]);
-		StrDailyGift		= s[7];
+		m_cvHeart.value		= GValueParse.IntParse(fields[0]);
+		Berry				= GValueParse.IntParse(fields[1]);
+		Clover				= GValueParse.IntParse(fields[2]);
+		Chestnut			= GValueParse.IntParse(fields[3]);
+		NutPoint			= float.Parse(fields[4], CultureInfo.InvariantCulture);
+		nutTime				= GValueParse.BoolParse(fields[5]);
+		DailyGiftCnt		= GValueParse.IntParse(fields[6]);
+		StrDailyGift		= fields[7];
 		listDailyGiftStatus.Clear();
-		foreach (string gift in s[8].Split(';'))
+		foreach (string gift in fields[8].Split(';'))
 			if (0 < gift.Length) listDailyGiftStatus.Add(PDailyGiftStatus.Parse(gift));
-		MyLanguage			= s[9];
-		bgmMute				= GValueParse.BoolParse(s[10]);
-		sfxMute				= GValueParse.BoolParse(s[11]);
-		push				= GValueParse.BoolParse(s[12]);
-		StageFailed			= GValueParse.BoolParse(s[13]);
+		MyLanguage			= fields[9];
+		bgmMute				= GValueParse.BoolParse(fields[10]);
+		sfxMute				= GValueParse.BoolParse(fields[11]);
+		push				= GValueParse.BoolParse(fields[12]);
+		StageFailed			= GValueParse.BoolParse(fields[13]);
 
 		m_rtHeart = new PRemainTime();
-		if (!m_rtHeart.Attach(s[14]))
+		if (!m_rtHeart.Attach(fields[14]))
 			m_rtHeart = null;
 		Charge();
 		changed = false;

@@ -134,8 +134,8 @@ public class PWorldMapManager : GSingletonMono<PWorldMapManager>
 		hash.Clear();
 		foreach (string s in text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 		{
-			string[] v = s.Split(':');
-			hash[GValueParse.IntParse(v[0])] = GValueParse.IntParse(v[1]);
+			string[] pair = s.Split(':');
+			hash[GValueParse.IntParse(pair[0])] = GValueParse.IntParse(pair[1]);
 		}
 	}
 	#endregion Private Methods...
@@ -228,10 +228,10 @@ public class PWorldMapManager : GSingletonMono<PWorldMapManager>
 
 	public void Load()
 	{
-		string[] v = GCryptPlayerPrefs.GetString("PWorldMapManager").Split('|');
-		m_cvNowStageIndex.value = GValueParse.IntParse(v[0]);
-		Parse(1 < v.Length ? v[1] : string.Empty, m_hashGrade);
-		Parse(2 < v.Length ? v[2] : string.Empty, m_hashCount);
+		string[] fields = GCryptPlayerPrefs.GetString("PWorldMapManager").Split('|');
+		m_cvNowStageIndex.value = GValueParse.IntParse(fields[0]);
+		Parse(1 < fields.Length ? fields[1] : string.Empty, m_hashGrade);
+		Parse(2 < fields.Length ? fields[2] : string.Empty, m_hashCount);
 
 		m_nNaviIndex = nowStageIndex;
 		playStageIndex = nowStageIndex;
