@@ -71,15 +71,15 @@ public class PUIPopupLevel : PUIBase
         this.m_stageID = stageID;
         this.m_stageIndex = stageIndex;
 
-        int index = m_stageID;
-        string path = string.Format("Map/{0}", index);
+        int level = m_stageID;
+        string path = string.Format("Map/{0}", level);
 
         if (false == m_map.Load(path))
         {
             Debug.LogError("PUIPopupLevel:Start() false == m_map " + path);
         }
 
-        lbLevel.text = string.Format(Localization.Get("PopLevel_lv"), index);
+        lbLevel.text = string.Format(Localization.Get("PopLevel_lv"), level);
 
         InitGrade();
 
@@ -95,8 +95,8 @@ public class PUIPopupLevel : PUIBase
         else
             goReward.SetActive(false);
 
-        bool isClreared = 3 > GSingletonMono<PWorldMapManager>.Inst.GetStageClearCount(index);
-        goCloverNotice.SetActive(!isClreared);
+        bool isCloverReward = 3 > GSingletonMono<PWorldMapManager>.Inst.GetStageClearCount(level);
+        goCloverNotice.SetActive(!isCloverReward);
     }
 
     private void InitGrade()
@@ -145,8 +145,8 @@ public class PUIPopupLevel : PUIBase
                 continue;
 
             string strLabel = string.Format("Animation/Mission/Mission-{0}/Mission Qty/Label (Mission Qty)", i + 1);
-            UILabel comp = transform.Find(strLabel).GetComponent<UILabel>();
-            comp.text = cnts[i].ToString();
+            UILabel lbQty = transform.Find(strLabel).GetComponent<UILabel>();
+            lbQty.text = cnts[i].ToString();
 
 
             string strIconHolder = string.Format("Animation/Mission/Mission-{0}/Location (Icon)", i + 1);

@@ -25,70 +25,70 @@ public class PUIPopupMailBoxNode : PUIBase {
     }
 
     string GetMessage(PMailBoxManager.E_TYPE rewardType) {
-        string str = string.Empty;
+        string msg = string.Empty;
         switch (this.mail.rewardType) {
             case PMailBoxManager.E_TYPE.E_REWARD_LV:
-                str = string.Format(Localization.Get("PopMail_rewards"), this.mail.lv);
+                msg = string.Format(Localization.Get("PopMail_rewards"), this.mail.lv);
                 break;
 
             case PMailBoxManager.E_TYPE.E_DAILY_GIFT:
-                str = Localization.Get("PopMail_dailycheck");
+                msg = Localization.Get("PopMail_dailycheck");
                 break;
 
             case PMailBoxManager.E_TYPE.E_QUEST:
-                str = Localization.Get("PopMail_quest");
+                msg = Localization.Get("PopMail_quest");
                 break;
 
             case PMailBoxManager.E_TYPE.E_ROULETTE:
-                str = Localization.Get("PopMail_roullete");
+                msg = Localization.Get("PopMail_roullete");
                 break;
 
             case PMailBoxManager.E_TYPE.E_LAB:
-                str = Localization.Get("PopMail_lab");
+                msg = Localization.Get("PopMail_lab");
                 break;
 
             case PMailBoxManager.E_TYPE.E_BATTLEZONE:
-                str = Localization.Get("PopMail_win");
+                msg = Localization.Get("PopMail_win");
                 break;
 
             case PMailBoxManager.E_TYPE.E_COUPON:
-                str = Localization.Get("PopMail_booking");
+                msg = Localization.Get("PopMail_booking");
                 break;
             case PMailBoxManager.E_TYPE.E_HUNGRY_COUPON:
-                str = Localization.Get("PopMail_coupon");
+                msg = Localization.Get("PopMail_coupon");
                 break;
 
             case PMailBoxManager.E_TYPE.E_LEVELCLEAR:
-                str = Localization.Get("EventReward_1");
+                msg = Localization.Get("EventReward_1");
                 break;
 
             case PMailBoxManager.E_TYPE.E_GETFLOWER:
-                str = Localization.Get("EventReward_3");
+                msg = Localization.Get("EventReward_3");
                 break;
 
             case PMailBoxManager.E_TYPE.E_STRAWBERRYLEVEL:
-                str = Localization.Get("EventLv Clear");
+                msg = Localization.Get("EventLv Clear");
                 break;
 
             case PMailBoxManager.E_TYPE.E_EXCHANGE:
-                str = Localization.Get("MailBoxAlert_Exchange");
+                msg = Localization.Get("MailBoxAlert_Exchange");
                 break;
 
             case PMailBoxManager.E_TYPE.E_CROSSADSREWARD:
-                str = Localization.Get("MailBoxAlert_CrossAdsReward");
+                msg = Localization.Get("MailBoxAlert_CrossAdsReward");
                 break;
 
             case PMailBoxManager.E_TYPE.E_RANDOMADS:
-                str = Localization.Get("MailBoxAlert_RandomAds");
+                msg = Localization.Get("MailBoxAlert_RandomAds");
                 break;
 
 
             default:
-                str = Localization.Get("PopMail_nonetitle");
+                msg = Localization.Get("PopMail_nonetitle");
                 break;
         }
 
-        return str;
+        return msg;
     }
     public void OnGet() {
         ApplyReward();

@@ -177,29 +177,29 @@ public class PUIPopupRoulette : PUIBase {
     void ShowResult() {
         GSingletonMono<PWorldMapUIManager>.Inst.uiPopupRouletteResult.gameObject.SetActive(true);
 
-        string name = picked.desc;
+        string itemName = picked.desc;
         switch (Localization.language) {
             case "Korean":
-                name = picked.kr;
+                itemName = picked.kr;
                 break;
             case "Japanese":
-                name = picked.jp;
+                itemName = picked.jp;
                 break;
             case "Chinese":
-                name = picked.cn;
+                itemName = picked.cn;
                 break;
             case "Portuguese":
-                name = picked.br;
+                itemName = picked.br;
                 break;
             case "Thai":
-                name = picked.thai;
+                itemName = picked.thai;
                 break;
 
             default:
-                name = picked.en;
+                itemName = picked.en;
                 break;
         }
-        GSingletonMono<PWorldMapUIManager>.Inst.uiPopupRouletteResult.Init(picked.count > 0, picked.type, name, picked.count);
+        GSingletonMono<PWorldMapUIManager>.Inst.uiPopupRouletteResult.Init(picked.count > 0, picked.type, itemName, picked.count);
 
         GSingletonMono<PQuestManager>.Inst.AddCount("Contents", "Spin");
 
