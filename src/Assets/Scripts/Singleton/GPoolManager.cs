@@ -29,7 +29,7 @@ public class GPoolManager : GSingletonMono<GPoolManager>
 		if (null == prefab)
 			return null;
 
-		GameObject inst = (GameObject)Instantiate(prefab, parent);
+		GameObject inst = Instantiate(prefab, parent);
 		m_dicPath[inst] = path;
 		return inst;
 	}
