@@ -12,9 +12,9 @@ public class GCryptValue<T>
         value = default(T);
     }
 
-    public GCryptValue(T v)
+    public GCryptValue(T initValue)
     {
-        value = v;
+        value = initValue;
     }
 
     public T value

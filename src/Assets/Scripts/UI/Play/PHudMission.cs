@@ -172,19 +172,19 @@ public class PHudMission : PUIBase
             return false;
         }
 
-        GameObject obj = GSingletonMono<GPoolManager>.Inst.Add(prefabname, holder[pos].transform);
-        if (null == obj)
+        GameObject goMission = GSingletonMono<GPoolManager>.Inst.Add(prefabname, holder[pos].transform);
+        if (null == goMission)
         {
             Debug.LogError(string.Format("PHudMission:Make() pos={0},type={1} not found prefab", pos, mission));
             return false;
         }
 
-        Transform tm = obj.transform;
+        Transform tm = goMission.transform;
         tm.parent = holder[pos].transform;
         tm.localPosition = Vector3.zero;
         tm.localScale = Vector3.one;
-        obj.SetActive(true);
-        sprMissions[pos] = obj;
+        goMission.SetActive(true);
+        sprMissions[pos] = goMission;
 
         return true;
     }
@@ -200,15 +200,15 @@ public class PHudMission : PUIBase
 
     void Check(int pos)
     {
-        GameObject obj = GSingletonMono<GPoolManager>.Inst.Add("Prefabs/Mission Icon/Sprite (MissioinCheck)", holder[pos].transform);
-        obj.SetActive(true);
-        sprCheck[pos] = obj;
+        GameObject goCheck = GSingletonMono<GPoolManager>.Inst.Add("Prefabs/Mission Icon/Sprite (MissioinCheck)", holder[pos].transform);
+        goCheck.SetActive(true);
+        sprCheck[pos] = goCheck;
         lbCount[pos].enabled = false;
         missionComplete[pos] = true;
         GSingletonMono<GSoundManager>.Inst.Add("Sounds/Mission (CompleteCheck)");
     }
 
-    int tmpCnt = 3;
+    int debugRemainCnt = 3;
     void Update()
     {
         if (!Debug.isDebugBuild)
@@ -216,7 +216,7 @@ public class PHudMission : PUIBase
 
         if (Input.GetKeyDown(KeyCode.Alpha6))
         {
-            Complete(0, --tmpCnt);
+            Complete(0, --debugRemainCnt);
         }
     }
 }

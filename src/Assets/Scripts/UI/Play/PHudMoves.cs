@@ -36,9 +36,9 @@ public class PHudMoves : PUIBase
 
 		for(int i = 0; i < 3; ++i)
 		{
-			Vector2 v				= sprGrade[i].transform.localPosition;
-			v.x						= GRADE_POS_BEGIN + step[i] / 100f * GRADE_POS_WIDTH;
-			sprGrade[i].transform.localPosition	= v;
+			Vector2 vPos			= sprGrade[i].transform.localPosition;
+			vPos.x					= GRADE_POS_BEGIN + step[i] / 100f * GRADE_POS_WIDTH;
+			sprGrade[i].transform.localPosition	= vPos;
 		}
     }
 
@@ -68,22 +68,22 @@ public class PHudMoves : PUIBase
     GameObject CreateScoreRating(int grade)
     {
         string prefabName = string.Format("Prefabs/Score Rating-{0}", grade);
-        GameObject obj = (GameObject)Instantiate(Resources.Load(prefabName));
-        Transform tm = obj.transform;
+        GameObject goRating = (GameObject)Instantiate(Resources.Load(prefabName));
+        Transform tm = goRating.transform;
         tm.parent = holderGrade.transform;
         tm.localPosition = Vector3.zero;
         tm.localRotation = Quaternion.identity;
         tm.localScale = Vector3.one;
-        return obj;
+        return goRating;
     }
 
     int GetGrade()
     {
-        int score       = (int)(sldScore.value * 100);
+        int scorePercent = (int)(sldScore.value * 100);
 
         for(int i = 2; i >= 0; --i)
         {
-            if(score >= step[i]) { return i+1; }
+            if(scorePercent >= step[i]) { return i+1; }
         }
         return 0;
     }

@@ -21,19 +21,19 @@ public class PUIDamageCount : PUIBase
 
     public static PUIDamageCount Create(Transform tmParent, int nValue)
     {
-        GameObject obj          = GSingletonMono<GPoolManager>.Inst.Add("Prefabs/Puzzle/Zombie/DamageCount", tmParent);
-        PUIDamageCount count    = obj.GetComponent<PUIDamageCount>();
-        count.uiLabelValue.text = nValue.ToString();
+        GameObject go           = GSingletonMono<GPoolManager>.Inst.Add("Prefabs/Puzzle/Zombie/DamageCount", tmParent);
+        PUIDamageCount uiDamageCount = go.GetComponent<PUIDamageCount>();
+        uiDamageCount.uiLabelValue.text = nValue.ToString();
 
-        for(int i = 0; i < count.m_tweener.Length; ++i)
+        for(int i = 0; i < uiDamageCount.m_tweener.Length; ++i)
         {
-            count.m_tweener[i].ResetToBeginning();
-            count.m_tweener[i].PlayForward();
+            uiDamageCount.m_tweener[i].ResetToBeginning();
+            uiDamageCount.m_tweener[i].PlayForward();
         }
 
 
-        obj.SetActive(true);
+        go.SetActive(true);
         
-        return count;
+        return uiDamageCount;
     }
 }

@@ -32,10 +32,10 @@ public class PRandomAds : MonoBehaviour
     public void GetBerry()
     {
         GSingletonMono<PWorldMapUIManager>.Inst.uiLoading.gameObject.SetActive(true);
-        RequestUnityAds();
+        RequestRewardAds();
     }
 
-    void RequestUnityAds()
+    void RequestRewardAds()
     {
 #if UNITY_ANDROID || UNITY_IOS
 

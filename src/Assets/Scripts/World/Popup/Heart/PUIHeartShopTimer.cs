@@ -15,7 +15,7 @@ public class PUIHeartShopTimer : PUIBase
 
     void UpdateHeartSprite()
     {
-        int full_sec = GSingletonMono<PUserManager>.Inst.HeartExpireSec;
+        int remainSec = GSingletonMono<PUserManager>.Inst.HeartExpireSec;
         int gap = 1800 / spr.Length;
         int cnt = (int)((float)(1800 - GSingletonMono<PUserManager>.Inst.HeartExpireSec) / (float)gap);
 
