@@ -16,8 +16,8 @@ public class PUIHeartShopTimer : PUIBase
     void UpdateHeartSprite()
     {
         int remainSec = GSingletonMono<PUserManager>.Inst.HeartExpireSec;
-        int gap = 1800 / spr.Length;
-        int cnt = (int)((float)(1800 - GSingletonMono<PUserManager>.Inst.HeartExpireSec) / (float)gap);
+        int gap = PConfig.HEART_CHARGE_SEC / spr.Length;
+        int cnt = (int)((float)(PConfig.HEART_CHARGE_SEC - GSingletonMono<PUserManager>.Inst.HeartExpireSec) / (float)gap);
 
         for(int i=0; i<spr.Length; i++)
         {
