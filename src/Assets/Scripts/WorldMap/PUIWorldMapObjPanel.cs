@@ -84,9 +84,9 @@ public class PUIWorldMapObjPanel : PUIBase
 #region Private Methods...
 	private void _UpdateObject(Transform tm)
 	{
-		for (int cChildCount = 0; cChildCount < tm.childCount; cChildCount++)
+		for (int i = 0; i < tm.childCount; i++)
 		{
-			Transform   tmChild = tm.GetChild(cChildCount);
+			Transform   tmChild = tm.GetChild(i);
 			GameObject  go      = tmChild.gameObject;
 			
 			m_listObject.Add(go);
@@ -100,9 +100,9 @@ public class PUIWorldMapObjPanel : PUIBase
 
 	private void _UpdateClearObject(Transform tm)
 	{
-		for (int cChildCount = 0; cChildCount < tm.childCount; cChildCount++)
+		for (int i = 0; i < tm.childCount; i++)
 		{			
-			Transform tmChild = tm.GetChild(cChildCount);
+			Transform tmChild = tm.GetChild(i);
 			GameObject goChild = tmChild.gameObject;
 			if (tmChild.name.StartsWith("Position"))
 			{

@@ -58,8 +58,8 @@ public class PUINavi : PUIBase
 
     public static PUINavi Create()
     {
-        GameObject pobj = Instantiate(Resources.Load("Prefabs/Worldmap/Navi")) as GameObject;
-        PUINavi pcomp = pobj.AddComponent<PUINavi>();
+        GameObject goNavi = Instantiate(Resources.Load("Prefabs/Worldmap/Navi")) as GameObject;
+        PUINavi pcomp = goNavi.AddComponent<PUINavi>();
         return pcomp;
     }
 }
