@@ -76,8 +76,7 @@ public class GVBNotificationManager : GSingletonMono<GVBNotificationManager> {
     /// <returns>id가 리턴됨</returns>
     public string Add(string _icon, string _sound, string _title, string _text, string _alertBody, string _data, long _fireAfterSec)
     {
-        CrossPlatformNotification notification  = _CreateNotification(_icon, _sound, _title, _text, _alertBody, _data, _fireAfterSec, eNotificationRepeatInterval.NONE);
-		return _Add(notification);
+		return _Add(_CreateNotification(_icon, _sound, _title, _text, _alertBody, _data, _fireAfterSec, eNotificationRepeatInterval.NONE));
     }
 
 	/// <summary>

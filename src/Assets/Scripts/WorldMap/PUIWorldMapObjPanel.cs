@@ -87,9 +87,8 @@ public class PUIWorldMapObjPanel : PUIBase
 		for (int i = 0; i < tm.childCount; i++)
 		{
 			Transform   tmChild = tm.GetChild(i);
-			GameObject  go      = tmChild.gameObject;
 			
-			m_listObject.Add(go);
+			m_listObject.Add(tmChild.gameObject);
 
 			if (clearObject)
 			{

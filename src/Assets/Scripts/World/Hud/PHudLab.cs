@@ -15,8 +15,7 @@ public class PHudLab : PUIBase
 
         ShowIcon();
 
-        int count = GSingletonMono<PLabManager>.Inst.GetBadgeCount();
-        ShowCount(count);
+        ShowCount(GSingletonMono<PLabManager>.Inst.GetBadgeCount());
     }
 
     void FixedUpdate()

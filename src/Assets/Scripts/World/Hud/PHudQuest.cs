@@ -11,8 +11,7 @@ public class PHudQuest : PUIBase
     {
         base.Awake();
 
-        int count = GSingletonMono<PQuestManager>.Inst.GetBadgeCount();
-        ShowCount(count);
+        ShowCount(GSingletonMono<PQuestManager>.Inst.GetBadgeCount());
     }
 
     void FixedUpdate()

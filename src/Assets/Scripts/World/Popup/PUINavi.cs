@@ -59,7 +59,6 @@ public class PUINavi : PUIBase
     public static PUINavi Create()
     {
         GameObject goNavi = Instantiate(Resources.Load("Prefabs/Worldmap/Navi")) as GameObject;
-        PUINavi pcomp = goNavi.AddComponent<PUINavi>();
-        return pcomp;
+        return goNavi.AddComponent<PUINavi>();
     }
 }
