@@ -88,8 +88,8 @@ public class PQuestStatus
 
         foreach (KeyValuePair<int, PQuestStatus> iter in listSrc)
         {
-            PQuestStatus csvData = iter.Value;
-            listDst.Add(iter.Key, _Value2String(csvData));
+            PQuestStatus status = iter.Value;
+            listDst.Add(iter.Key, _Value2String(status));
         }
 
         return listDst;

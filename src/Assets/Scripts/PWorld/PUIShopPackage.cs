@@ -24,8 +24,8 @@ public class PUIShopPackage : PUIBase
 
         for (int i = 0; i < pack.items.Count; i++)
         {
-            string s = string.Format("Grid/{0}/Grid (Slot)/{1}/Label (Booter Qty)", pack.prefabName, pack.items[i].prefabName);
-            UILabel lbCount = this.transform.Find(s).GetComponent<UILabel>();
+            string path = string.Format("Grid/{0}/Grid (Slot)/{1}/Label (Booter Qty)", pack.prefabName, pack.items[i].prefabName);
+            UILabel lbCount = this.transform.Find(path).GetComponent<UILabel>();
             lbCount.text = pack.items[i].count.ToString();
         }
     }

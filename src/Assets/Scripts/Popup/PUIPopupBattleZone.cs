@@ -113,9 +113,9 @@ public class PUIPopupBattleZone : PUIBase
         cacheStatusCount = GSingletonMono<PBattleZoneManager>.Inst.GetStatusCount();
         for (int i = cacheStatusCount - 1; i >= 0; --i)
         {
-            PBattleZoneStatus csv = GSingletonMono<PBattleZoneManager>.Inst.GetStatus(i);
+            PBattleZoneStatus status = GSingletonMono<PBattleZoneManager>.Inst.GetStatus(i);
             string prefabName = "Prefabs/Popup/WorldMap/BattleZone Timeline ";
-            if (csv.isWin)
+            if (status.isWin)
             {
                 prefabName += "(Win)";
             }
@@ -125,15 +125,15 @@ public class PUIPopupBattleZone : PUIBase
             }
 
             GameObject goNode = CreateNode(prefabName);
-            if (csv.isWin)
+            if (status.isWin)
             {
                 var ui = goNode.GetComponent<PUIBattleZoneWin>();
-                ui.Init(i, csv, MakeNode);
+                ui.Init(i, status, MakeNode);
             }
             else
             {
                 var ui = goNode.GetComponent<PUIBattleZoneDefeat>();
-                ui.Init(i, csv, MakeNode);
+                ui.Init(i, status, MakeNode);
             }
             listNode.Add(goNode);
         }
@@ -194,10 +194,10 @@ public class PUIPopupBattleZone : PUIBase
 
 	private void FixedUpdate()
 	{
-		var str = GSingletonMono<PBattleZoneManager>.Inst.GetRemainBattleTime();
-		if (lbBattleTime.text != str)
+		var remainTime = GSingletonMono<PBattleZoneManager>.Inst.GetRemainBattleTime();
+		if (lbBattleTime.text != remainTime)
 		{
-			lbBattleTime.text = str;
+			lbBattleTime.text = remainTime;
 		}
 
 		if (!GSingletonMono<PBattleZoneManager>.Inst.IsPlay)
@@ -218,16 +218,16 @@ public class PUIPopupBattleZone : PUIBase
 	private void MakePet()
 	{
 		int index = Random.Range(1, 7);
-		var name = string.Format("Prefabs/RandomSkill/For BattleZone/Pet-{0}", index);
+		var prefabName = string.Format("Prefabs/RandomSkill/For BattleZone/Pet-{0}", index);
 		Transform trans = this.transform.Find("Animation/ShowCase/Location (Pet)");
-		goPet = MakeChar(name, trans);
+		goPet = MakeChar(prefabName, trans);
 	}
 
 	private void MakeZombie()
 	{
-		var name = "Prefabs/RandomSkill/For BattleZone/Zombie";
+		var prefabName = "Prefabs/RandomSkill/For BattleZone/Zombie";
 		Transform trans = this.transform.Find("Animation/ShowCase/Location (Zombie)");
-		goZombie = MakeChar(name, trans);
+		goZombie = MakeChar(prefabName, trans);
 	}
 
 	private GameObject MakeChar(string prefabName, Transform holder)

@@ -19,12 +19,12 @@ public class PBlockManager : GSingletonMono<PBlockManager>
 		Init(stageID.ToString());
 	}
 
-	public void Init(string eventLevel)
+	public void Init(string mapName)
 	{
 		m_map = new PMapData();
-		if (false == m_map.Load(string.Format("Map/{0}", eventLevel)))
+		if (false == m_map.Load(string.Format("Map/{0}", mapName)))
 		{
-			Debug.LogError("PBlockManager:Init() not found map " + eventLevel);
+			Debug.LogError("PBlockManager:Init() not found map " + mapName);
 		}
 
 		Transform tmBoard = new GameObject("Board").transform;
