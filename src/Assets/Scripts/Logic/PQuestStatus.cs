@@ -75,8 +75,7 @@ public class PQuestStatus
 
         foreach (KeyValuePair<string, object> iter in listSource)
         {
-            string str = (string)iter.Value;
-            PQuestStatus ps = _String2Value(str);
+            PQuestStatus ps = _String2Value((string)iter.Value);
 
             listDst.Add(ps.csvSeq, ps);
         }

@@ -91,8 +91,7 @@ public class PUIShopFirst : PUIBase
             }
 
             SetVisiable(item.prefabName, false);
-            var obj = GameObject.Find("First Purchase Goods/Scroll View/Grid");
-            obj.GetComponent<UIGrid>().repositionNow = true;
+            GameObject.Find("First Purchase Goods/Scroll View/Grid").GetComponent<UIGrid>().repositionNow = true;
 
             CheckPurchaseAll();
         }

@@ -9,8 +9,7 @@ public class PUIShopPackage : PUIBase
 
         for (int i = 0; i < PShopManager.Inst.listPackage.Count; i++)
         {
-            var item = PShopManager.Inst.listPackage[i];
-            AssignPackageToControl(item);
+            AssignPackageToControl(PShopManager.Inst.listPackage[i]);
         }
     }
 

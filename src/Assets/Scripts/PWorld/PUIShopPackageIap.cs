@@ -66,8 +66,7 @@ public class PUIShopPackageIap : PUIBase
 
         for (int i = 0; i < GSingletonMono<PShopManager>.Inst.listPackage.Count; i++)
         {
-            var item = GSingletonMono<PShopManager>.Inst.listPackage[i];
-            AssignPackageToControl(item);
+            AssignPackageToControl(GSingletonMono<PShopManager>.Inst.listPackage[i]);
         }
 
         VoxelBusters.NativePlugins.BillingProduct productInfo = null;
